@@ -184,30 +184,6 @@ namespace ObroVik.AddIns.XLMergeTables
         }
 
         #region private
-        /// <summary>
-        /// Returns true when backups are off, so Run proceeds. The status bar text is saved and put
-        /// back in finally.
-        /// </summary>
-        bool createBackup()
-        {
-            ExcelApp.ScreenUpdating = false;
-            object oldStatus = ExcelApp.StatusBar;
-            ExcelApp.StatusBar = Localization.ui.prCreateBackup;
-            try
-            {
-                if (!Options.Instance.BackupChecked)
-                    return true;
-                if (Options.Instance.BackupAction == ObroVik.AddIns.AdxControls.AutoBackupActions.baBackupBook)
-                    return Common.AutoBackup.CreateBackup(null, Localization.ui.ribbonButtonCaption, MasterTable.SheetInfo.WorkSheet as Worksheet, AddinImages.merge_tables_all_16_64, Localization.strings.ProductNameShort);
-                else
-                    return Options.Instance.BackupChecked ? MasterTable.SheetInfo.CreateBackupWorksheet(ExcelApp) : true;
-            }
-            finally
-            {
-                ExcelApp.ScreenUpdating = true;
-                ExcelApp.StatusBar = oldStatus;
-            }
-        }
 
         void restoreSelection()
         {

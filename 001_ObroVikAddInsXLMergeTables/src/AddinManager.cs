@@ -123,6 +123,11 @@ namespace ObroVik.AddIns.XLMergeTables
 			AdxHelper.FormsManager.DisposeStatic();
 		}
 
+		internal static void ShowMarketingNoticeIfNeeded()
+		{
+			ObroVik.AddIns.Common.Marketing.MarketingUtils.ShowMarketingNoticeIfNeeded(Consts.GetThreadInfoProperties());
+		}
+
 		internal static AddinManager Getinstance()
 		{
 			return instance;

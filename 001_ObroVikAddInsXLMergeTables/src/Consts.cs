@@ -25,6 +25,7 @@ namespace ObroVik.AddIns.XLMergeTables
         public const bool isCollecton = false;
         public static Color FrameColor = Color.FromArgb(173, 173, 173);
         internal static string SettingsFileName = "Settings.cnf";        
+        internal const string BackupSheetName = "Merge Backup";
         public const string RegistryKeyValue = "CounterMTW";
         public const string LinkBuyPage = "https://www.vendor.example/go.php?to=mtw15ev02&label=";        
         public const int TRIAL_MIN_DAYS_LEFT = 1;

@@ -2,7 +2,7 @@ namespace ObroVik.AddIns.XLMergeTables {
 	
 	using System;
 	using System.Reflection;
-	using Extensions = ObroVik.AddIns.XLCommon.XLCommonExtensionsMethods;
+	using XLCommonExtensions = ObroVik.AddIns.XLCommon.XLCommonExtensionsMethods;
 	
 	
 	internal class ExcelHelper {
@@ -67,6 +67,26 @@ namespace ObroVik.AddIns.XLMergeTables {
 			}
 			catch (System.Exception ex) {
 				result = null;
+				if ((errorHandler != null)) {
+					errorHandler(ex.Message);
+				}
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// The range of an address without a sheet (as adxRangeUtils.GetLocalAddress gives it) on
+		/// the given sheet; an R1C1 address is converted to A1 first.
+		/// </summary>
+		internal static global::Microsoft.Office.Interop.Excel.Range GetRangeByAddress(global::Microsoft.Office.Interop.Excel._Application xlApp, global::Microsoft.Office.Interop.Excel._Worksheet sheet, string address, System.Action<string> errorHandler) {
+			global::Microsoft.Office.Interop.Excel.Range result = null;
+			try {
+				if ((xlApp.ReferenceStyle != global::Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1)) {
+					address = ObroVik.AddIns.XL.adxExcelUtils.Application.ConvertFormulaLocal(address, global::Microsoft.Office.Interop.Excel.XlReferenceStyle.xlR1C1, global::Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1);
+				}
+				result = sheet.get_Range(address, Missing.Value);
+			}
+			catch (System.Exception ex) {
 				if ((errorHandler != null)) {
 					errorHandler(ex.Message);
 				}
@@ -339,7 +359,7 @@ namespace ObroVik.AddIns.XLMergeTables {
 				if ((window != null)) {
 					try {
 						// Hwnd is read late-bound and widened to long before making the IntPtr.
-						handle = new System.IntPtr(((long)(Extensions.GetProperty(window, "Hwnd"))));
+						handle = new System.IntPtr(((long)(XLCommonExtensions.GetProperty(window, "Hwnd"))));
 					}
 					catch (System.Exception) {
 					}
@@ -991,6 +1011,26 @@ namespace ObroVik.AddIns.XLMergeTables {
 			}
 			while ((num > 0));
 			return colLetter;
+		}
+		
+		/// <summary>
+		/// The range's local address in the application's reference style; with external, the
+		/// workbook and sheet are named too, so the address can be resolved from any sheet.
+		/// </summary>
+		internal static string GetAddressLocal(global::Microsoft.Office.Interop.Excel._Application xlApp, global::Microsoft.Office.Interop.Excel.Range range, bool external) {
+			return range.get_AddressLocal(true, true, xlApp.ReferenceStyle, external, Missing.Value);
+		}
+		
+		/// <summary>
+		/// True when no cell of the range holds a value.
+		/// </summary>
+		internal static bool IsEmptyRange(global::Microsoft.Office.Interop.Excel.Range range) {
+			foreach (object value in ExcelHelper.GetValues(range)) {
+				if (value != null && value.ToString().Length > 0) {
+					return false;
+				}
+			}
+			return true;
 		}
 		
 		internal static void FillBackground(global::Microsoft.Office.Interop.Excel.Range range, System.Drawing.Color color) {

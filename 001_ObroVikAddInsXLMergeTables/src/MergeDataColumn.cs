@@ -18,6 +18,7 @@ namespace ObroVik.AddIns.XLMergeTables
             private bool released;
             private MergeTable owner;
             private object[,] values;
+            private Range column;
             private string numberFormat;
             private object[,] differences;
             private int diffCount;
@@ -186,7 +187,7 @@ namespace ObroVik.AddIns.XLMergeTables
                     advaction(column);
             }
 
-            private void SetData(bool setDifferences, String format)
+            internal void SetData(bool setDifferences, String format)
             {
                 if (values != null && column != null)
                 {

@@ -166,7 +166,7 @@ namespace ObroVik.AddIns.XLMergeTables
                                 dataRange.PasteSpecial(Excel.XlPasteType.xlPasteFormats);
                                 System.Runtime.InteropServices.Marshal.ReleaseComObject(targetRange);
                             }
-                            ExcelHelper.FillBackground(dataRange);
+                            ExcelHelper.FillBackground(dataRange, System.Drawing.Color.Empty);
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange);
                         }
                         masterTable.UpdateSize((int)rows, 0);

@@ -225,21 +225,21 @@ namespace ObroVik.AddIns.XLMergeTables
             // that the user's own range is activated.
             if (headerAbove)
             {
-                ObroVik.AddIns.Common.XL.ExcelHelper.ReduceTop(Selection, 1, range =>
+                ExcelHelper.ReduceTop(Selection, 1, range =>
                   {
-                      ObroVik.AddIns.Common.XL.ExcelHelper.ActivateRange(range);
+                      ExcelHelper.ActivateRange(range);
                       return true;
                   });
             }
             else
-              ObroVik.AddIns.Common.XL.ExcelHelper.ActivateRange(Selection);
+              ExcelHelper.ActivateRange(Selection);
         }
 
         internal void GetData(ProgressEvent progress)
         {
 
             progress.UpdateCount = 1;
-            ObroVik.AddIns.Common.XL.ExcelHelper.GetMetric(selection, (r, c, rc, cc) =>
+            ExcelHelper.GetMetric(selection, (r, c, rc, cc) =>
             {
                 resultRowsCount = rc;
                 resultColumnsCount = cc;
@@ -384,13 +384,13 @@ namespace ObroVik.AddIns.XLMergeTables
 
         internal bool CheckMultiAreas()
         {
-            return ObroVik.AddIns.Common.XL.ExcelHelper.GetAreasCount(Selection) > 1;
+            return ExcelHelper.GetAreasCount(Selection) > 1;
         }
 
         internal bool CheckTableSize()
         {
             var result = false;
-            ObroVik.AddIns.Common.XL.ExcelHelper.GetMetric(Selection, (row, col, rows, columns) =>
+            ExcelHelper.GetMetric(Selection, (row, col, rows, columns) =>
             {
                 // With a header, the range must have more rows than the header, so at least one
                 // data row is present.
@@ -408,9 +408,9 @@ namespace ObroVik.AddIns.XLMergeTables
                 var usedRange =  SheetInfo.WorkSheet.UsedRange;
                 if (usedRange != null)
                 {
-                    ObroVik.AddIns.Common.XL.ExcelHelper.GetMetric(selection, (row1, col1, rowCount1, colCount1) =>
+                    ExcelHelper.GetMetric(selection, (row1, col1, rowCount1, colCount1) =>
                     {
-                        ObroVik.AddIns.Common.XL.ExcelHelper.GetMetric(usedRange, (row2, col2, rowCount2, colCount2) =>
+                        ExcelHelper.GetMetric(usedRange, (row2, col2, rowCount2, colCount2) =>
                         {
                             Microsoft.Office.Interop.Excel.Range otr = null;
                             // Only one outside strip is checked: the rows below the selection
@@ -419,16 +419,16 @@ namespace ObroVik.AddIns.XLMergeTables
                             // row 1 with 15 rows gives a strip starting at row 11, with 16 - 11 -
                             // 1 = 4 passed as the row argument.
                             if (row2 + rowCount2 > row1 + rowCount1)
-                                otr = ObroVik.AddIns.Common.XL.ExcelHelper.GetRange(SheetInfo.WorkSheet, row1 + rowCount1, col1, (row2 + rowCount2) - (row1 + rowCount1) - 1, colCount1 - 1);
+                                otr = ExcelHelper.GetRange(SheetInfo.WorkSheet, row1 + rowCount1, col1, (row2 + rowCount2) - (row1 + rowCount1) - 1, colCount1 - 1);
                             else if (col1 > col2)
-                                otr = ObroVik.AddIns.Common.XL.ExcelHelper.GetRange(SheetInfo.WorkSheet, row1, col2, rowCount1 - 1, col1 - col2 - 1);
+                                otr = ExcelHelper.GetRange(SheetInfo.WorkSheet, row1, col2, rowCount1 - 1, col1 - col2 - 1);
                             else if (col2 + colCount2 > col1 + colCount1)
-                                otr = ObroVik.AddIns.Common.XL.ExcelHelper.GetRange(SheetInfo.WorkSheet, row1, col1 + colCount1, rowCount1 - 1, (col2 + colCount2) - (col1 + colCount1) - 1);
+                                otr = ExcelHelper.GetRange(SheetInfo.WorkSheet, row1, col1 + colCount1, rowCount1 - 1, (col2 + colCount2) - (col1 + colCount1) - 1);
                             if (otr != null)
                             {
                                 // Any non-empty cell in that strip counts as data outside the
                                 // selection.
-                                result = !ObroVik.AddIns.Common.XL.ExcelHelper.IsEmptyRange(otr);
+                                result = !ExcelHelper.IsEmptyRange(otr);
                                 Marshal.ReleaseComObject(otr);
                             }
                         });
@@ -460,13 +460,13 @@ namespace ObroVik.AddIns.XLMergeTables
             if (selection != null)
             {
                 UpdateSheetInfo();
-                addressLocal = ObroVik.AddIns.Common.XL.ExcelHelper.GetAddressLocal(ActionProcess.Instance.ExcelApp, selection, false);
+                addressLocal = ExcelHelper.GetAddressLocal(ActionProcess.Instance.ExcelApp, selection, false);
                 firstColumnId = selection.Column;
                 ListObject = selection.ListObject;
                 if (listObject != null)
                 {
                     bool showHeader = false;
-                    ObroVik.AddIns.Common.XL.ExcelHelper.GetListObjectRange(listObject, ObroVik.AddIns.Common.XL.ExcelHelper.ListObjectRange.Header, r => { showHeader = true; });
+                    ExcelHelper.GetListObjectRange(listObject, ExcelHelper.ListObjectRange.Header, r => { showHeader = true; });
                     HasHeader = showHeader;
                 }
                 else
@@ -490,7 +490,7 @@ namespace ObroVik.AddIns.XLMergeTables
         /// </summary>
         void CheckSelectionAbove()
         {
-            ObroVik.AddIns.Common.XL.ExcelHelper.GrowTop(selection, 1, range =>
+            ExcelHelper.GrowTop(selection, 1, range =>
             {
                 if (range.ListHeaderRows > 0)
                 {
@@ -541,7 +541,7 @@ namespace ObroVik.AddIns.XLMergeTables
 
         private void InitHeaderData()
         {
-            ObroVik.AddIns.Common.XL.ExcelHelper.GetMetric(Selection, (row, col, rowsCount, colsCount) =>
+            ExcelHelper.GetMetric(Selection, (row, col, rowsCount, colsCount) =>
             {
                 // Reads the header rows plus one data row, capped at the selection height. For
                 // example, 1 header row in a 10-row range reads 2 rows, while a 1-row range reads
@@ -552,7 +552,7 @@ namespace ObroVik.AddIns.XLMergeTables
                 Microsoft.Office.Interop.Excel.Range headerRange = Selection.get_Resize(rows, Type.Missing);
                 if (headerRange != null)
                 {
-                    headerData = ObroVik.AddIns.Common.XL.ExcelHelper.GetValues(headerRange);
+                    headerData = ExcelHelper.GetValues(headerRange);
                     Marshal.ReleaseComObject(headerRange);
                 }
             });
@@ -563,7 +563,7 @@ namespace ObroVik.AddIns.XLMergeTables
             var refStyle = ActionProcess.Instance.ExcelApp.ReferenceStyle;
             columns = new List<MergeDataColumn>();
             InitHeaderData();
-            ObroVik.AddIns.Common.XL.ExcelHelper.EnumColumns(Selection, (column, id) =>
+            ExcelHelper.EnumColumns(Selection, (column, id) =>
             {
                 columns.Add(new MergeDataColumn(this, column, id, refStyle));
                 return false;

@@ -99,41 +99,10 @@ namespace ObroVik.AddIns.XLMergeTables
 
         #region UpdateHeaderParams
 
-        /// <summary>
-        /// Updates header params (such as number of header rows) with specified one.
-        /// </summary>
-        /// <param name="controllerItem">Controller item with header params to update from.</param>
-        internal void UpdateHeaderParams(SelectRangeControllerItem controllerItem)
-        {
-            this.headerRowsCount = controllerItem.SelectedRange.HeaderRowsCount;
-        }
 
         #endregion
 
         #region doSelectionChanged
-        private void doSelectionChanged()
-        {
-            // Drops the columns so the next Columns read rebuilds them from HeaderData, and
-            // replaces the filter only when there is a new selection.
-            this.tableChanged = true;
-            headerAbove = false;
-            columns = null;
-
-            if (autoFilter != null)
-				autoFilter.Dispose();
-
-            if (selection != null)
-            {
-                // Sheet info and the local address are refreshed before listeners are told of the
-                // change.
-                UpdateSheetInfo();
-                addressLocal = ExcelHelper.GetAddressLocal(ActionProcess.Instance.ExcelApp, selection, false);
-
-                ActionProcess.Instance.DoSelectionChanged(this);
-
-                autoFilter = new ActiveFilters(this);
-            }
-        }
         #endregion
 
         #region CreateIndex
@@ -151,46 +120,6 @@ namespace ObroVik.AddIns.XLMergeTables
 
         #region FillColumns
 
-        /// <summary>
-        /// Fills <see cref="columns"/> from <see cref="HeaderData"/>.
-        /// </summary>
-        /// <param name="onlyRefreshText">If true, only refreshes text in <see cref="columns"/>, otherwise rebuilds <see cref="columns"/> first.</param>
-        internal void FillColumns(bool onlyRefreshText)
-        {
-            // With onlyRefreshText, column i is refreshed from HeaderData[i], so both lists must
-            // have the same count and order.
-            if (this.HeaderData == null)
-                return;
-
-            if (this.columns == null)
-                this.columns = new List<MergeDataColumn>();
-
-            if(!onlyRefreshText)
-            {
-                var refStyle = ActionProcess.Instance.ExcelApp.ReferenceStyle;
-
-                this.columns.Clear();
-                foreach (var columnData in this.HeaderData)
-                {
-                    var range = RangeWrapper.GetRangeByAddress(columnData.FullAddress);
-                    this.columns.Add(new MergeDataColumn(this, range, columnData.Index, refStyle, !columnData.Visible) {EditName = columnData.OriginalName});
-                }
-            }
-
-            for (int i = 0; i < this.columns.Count; i++)
-            {
-                var column = this.columns[i];
-                var columnData = this.HeaderData[i];
-
-                column.Name = columnData.Name;
-                column.EditName = columnData.OriginalName;
-                column.Content = columnData.FirstCellContent;
-            }
-
-            // Columns appended later, such as new or status columns, come after this count. That
-            // is how Update tells them apart from the original columns.
-            this.origColumnsCount = columns.Count;
-        }
         #endregion
     }
 }

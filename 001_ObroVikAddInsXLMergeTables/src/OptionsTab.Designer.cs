@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ObroVik.AddIns.XLMergeTables;
-using ObroVik.WB;
 using Localization = ObroVik.AddIns.XLMergeTables.Localization;
 
 namespace ObroVik.AddIns.XLMergeTables

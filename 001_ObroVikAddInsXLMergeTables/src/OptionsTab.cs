@@ -1,4 +1,3 @@
-using ObroVik.WB;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;

@@ -22,6 +22,11 @@ namespace ObroVik.AddIns.XLMergeTables {
 
         #region Class Constructors, Destructor and Data
 
+        private _Application xlApp;
+        private _Workbook wb;
+        private _Worksheet sheet;
+        private List<Range> releaseObjects;
+
         /// <summary>
         /// The temporary workbook lives until Dispose; every range handed out by CopyTo is a cell
         /// on its active sheet.
@@ -203,7 +208,7 @@ namespace ObroVik.AddIns.XLMergeTables {
                 _Worksheet copy = adxExcelUtils.GetCopyWorksheet(wb, newWb);
                 if (copy != null) {
                     try {
-                        copy.Name = XLM.Constants.BackupSheetName;
+                        copy.Name = XLM.Consts.BackupSheetName;
                         backupSheet = copy;
                         // Cleared so the finally block does not release the sheet now held in
                         // backupSheet.
@@ -237,7 +242,7 @@ namespace ObroVik.AddIns.XLMergeTables {
                     xlApp.DisplayAlerts = true;
                 }
                 return false;
-            }) && Messages.ShowWarning(messages.ErrorCopyWorksheetFormat1, XLM.Localization.strings.ProductNameShort, MessageBoxButtons.OKCancel) != DialogResult.OK)
+            }) && Messages.ShowWarning(Templates.Localization.messages.ErrorCopyWorksheetFormat1, XLM.Localization.strings.ProductNameShort, MessageBoxButtons.OKCancel) != DialogResult.OK)
                 return false;
             return true;
         }

@@ -1,4 +1,4 @@
-// Stand-in for Add-in Express's ADXAddinModule: the add-in module that the Excel host creates.
+// Stand-in for the add-in framework's (ObroVik.MSO) ADXAddinModule: the add-in module that the Excel host creates.
 // The host (stubs/ExcelHost) calls Startup and Shutdown, which fire the module's events in the
 // order Excel would, and connect the ADXExcelAppEvents components of the module's container.
 using System;
@@ -36,14 +36,14 @@ namespace ObroVik.MSO
 		/// <summary>The Excel application, set by Startup.</summary>
 		public object HostApplication { get; private set; }
 
-		/// <summary>Excel's main window: the handle the host gave the Excel stand-in. This is how
+		/// <summary>Excel's main window (Hwnd, which the host sets to its main form). This is how
 		/// the Excel main window (class "XLMAIN") is recognized.</summary>
 		public IntPtr NativeWindowHandle
 		{
 			get
 			{
-				Excel.ApplicationClass app = HostApplication as Excel.ApplicationClass;
-				return app == null ? IntPtr.Zero : app.MainWindowHandle;
+				Excel._Application app = HostApplication as Excel._Application;
+				return app == null ? IntPtr.Zero : new IntPtr(app.Hwnd);
 			}
 		}
 

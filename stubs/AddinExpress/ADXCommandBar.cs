@@ -1,4 +1,4 @@
-// Stand-in for Add-in Express's command-bar components (Excel 2003 menus and toolbars): command
+// Stand-in for the add-in framework's (ObroVik.MSO) command-bar components (Excel 2003 menus and toolbars): command
 // bar, popup and button. The host (stubs/ExcelHost) shows them and calls PerformClick.
 using System.Collections.Generic;
 using System.ComponentModel;

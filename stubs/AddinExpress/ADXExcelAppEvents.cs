@@ -1,4 +1,4 @@
-// Stand-in for Add-in Express's ADXExcelAppEvents: a component that passes on the Excel
+// Stand-in for the add-in framework's (ObroVik.MSO) ADXExcelAppEvents: a component that passes on the Excel
 // application's events. ADXAddinModule.Startup connects it to the Excel stand-in's Application.
 using System;
 using System.ComponentModel;

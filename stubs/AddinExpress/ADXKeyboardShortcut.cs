@@ -1,4 +1,4 @@
-// Stand-in for Add-in Express's ADXKeyboardShortcut: a key combination ("Ctrl+Shift+M") that runs
+// Stand-in for the add-in framework's (ObroVik.MSO) ADXKeyboardShortcut: a key combination ("Ctrl+Shift+M") that runs
 // the add-in's Action. The host (stubs/ExcelHost) watches the keys and calls PerformAction.
 using System.ComponentModel;
 

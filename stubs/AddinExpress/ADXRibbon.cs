@@ -1,4 +1,4 @@
-// Stand-in for Add-in Express's ribbon components: tab, group, box and button. They hold what
+// Stand-in for the add-in framework's (ObroVik.MSO) ribbon components: tab, group, box and button. They hold what
 // the add-in sets; the host (stubs/ExcelHost) shows them as buttons and calls PerformClick.
 using System.Collections.Generic;
 using System.ComponentModel;

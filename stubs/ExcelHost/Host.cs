@@ -26,17 +26,18 @@ namespace ExcelHost
 			return modules[0];
 		}
 
-		public static ADXAddinModule Load(string assemblyPath, Excel.Application app, string progId = null)
+		public static ADXAddinModule Load(string assemblyPath, Excel.Application app, string workbookPath, string progId = null)
 		{
-			return Load(FindModuleType(assemblyPath, progId), app);
+			return Load(FindModuleType(assemblyPath, progId), app, workbookPath);
 		}
 
-		/// <summary>Creates the module, starts it (AddinInitialize, AddinStartupComplete) and
-		/// activates the active workbook so that its events reach the module.</summary>
-		public static ADXAddinModule Load(Type moduleType, Excel.Application app)
+		/// <summary>Excel starts with a workbook: the module is created and started
+		/// (AddinInitialize, AddinStartupComplete), then the workbook opens, so that WorkbookOpen,
+		/// WorkbookActivate and WindowActivate reach the module.</summary>
+		public static ADXAddinModule Load(Type moduleType, Excel.Application app, string workbookPath)
 		{
 			ADXAddinModule module = Start(moduleType, app);
-			Activate(app);
+			app.Workbooks.Open(workbookPath);
 			return module;
 		}
 
@@ -48,19 +49,14 @@ namespace ExcelHost
 			return module;
 		}
 
-		/// <summary>Activates the active workbook: WorkbookActivate, WindowActivate reach the module.</summary>
-		public static void Activate(Excel.Application app)
-		{
-			if (app.ActiveWorkbook != null)
-				app.ActiveWorkbook.Activate();
-		}
-
-		/// <summary>Excel closes: AddinBeginShutdown, AddinFinalize, then the workbook is saved.</summary>
-		public static void Close(ADXAddinModule module, Excel.Workbook workbook)
+		/// <summary>Excel closes: AddinBeginShutdown, AddinFinalize, then the workbooks opened from
+		/// a file are saved.</summary>
+		public static void Close(ADXAddinModule module, Excel.Application app)
 		{
 			module.Shutdown();
-			if (workbook != null)
-				workbook.Save();
+			foreach (Excel.Workbook workbook in app.Workbooks)
+				if (workbook.Path != "")
+					workbook.Save();
 		}
 
 		/// <summary>The module's ribbon button with this caption or Id, or null.</summary>

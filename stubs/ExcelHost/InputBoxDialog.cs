@@ -24,7 +24,7 @@ namespace ExcelHost
 				form.Controls.AddRange(new Control[] { label, text, ok, cancel });
 				form.AcceptButton = ok;
 				form.CancelButton = cancel;
-				return form.ShowDialog() == DialogResult.OK ? text.Text : null;
+				return form.ShowDialog(Form.ActiveForm) == DialogResult.OK ? text.Text : null;
 			}
 		}
 	}

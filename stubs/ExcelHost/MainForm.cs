@@ -15,8 +15,8 @@ namespace ExcelHost
 	public class MainForm : Form
 	{
 		private readonly Excel.ApplicationClass app;
-		private readonly Excel.Workbook workbook;
 		private readonly Type moduleType;
+		private readonly string workbookPath;
 		private ADXAddinModule module;
 		// Each shown item (Control or ToolStripItem) with the add-in component it shows.
 		private readonly List<KeyValuePair<object, object>> shown = new List<KeyValuePair<object, object>>();
@@ -28,12 +28,12 @@ namespace ExcelHost
 		private readonly StatusStrip status = new StatusStrip();
 		private bool updating;
 
-		public MainForm(Excel.ApplicationClass app, Excel.Workbook workbook, Type moduleType)
+		public MainForm(Excel.ApplicationClass app, Type moduleType, string workbookPath)
 		{
 			this.app = app;
-			this.workbook = workbook;
 			this.moduleType = moduleType;
-			Text = workbook.Name + " - Excel";
+			this.workbookPath = workbookPath;
+			Text = "Excel";
 			Size = new Size(1000, 700);
 			StartPosition = FormStartPosition.CenterScreen;
 			grid.ReadOnly = true;
@@ -68,9 +68,9 @@ namespace ExcelHost
 				status.Items.Add(label);
 				shown.Add(new KeyValuePair<object, object>(label, shortcut));
 			}
-			ShowSheet();
 			Application.Idle += onIdle;
-			Host.Activate(app);
+			app.Workbooks.Open(workbookPath);
+			ShowSheet();
 		}
 
 		protected override void OnActivated(EventArgs e)
@@ -85,7 +85,7 @@ namespace ExcelHost
 			base.OnFormClosing(e);
 			Application.Idle -= onIdle;
 			if (module != null)
-				Host.Close(module, workbook);
+				Host.Close(module, app);
 			module = null;
 		}
 
@@ -217,23 +217,23 @@ namespace ExcelHost
 				Control control = pair.Key as Control;
 				ToolStripItem item = pair.Key as ToolStripItem;
 				if (control is TabPage)
-					Update(control, ribbonItem.Caption);
+					Sync(control, ribbonItem.Caption);
 				else if (control != null)
-					Update(control, ribbonItem.Caption, ribbonItem.Enabled, ribbonItem.Visible);
+					Sync(control, ribbonItem.Caption, ribbonItem.Enabled, ribbonItem.Visible);
 				else if (barItem != null)
 				{
 					string text = barItem.Caption;
 					ADXCommandBarButton button = barItem as ADXCommandBarButton;
 					if (button != null && !string.IsNullOrEmpty(button.ShortcutText))
 						text += "\t" + button.ShortcutText;
-					Update(item, text, barItem.Enabled, barItem.Visible);
+					Sync(item, text, barItem.Enabled, barItem.Visible);
 				}
 				else
-					Update(item, "Shortcut " + shortcut.ShortcutText + (shortcut.Enabled && module.HandleShortcuts ? "" : " (off)"), true, true);
+					Sync(item, "Shortcut " + shortcut.ShortcutText + (shortcut.Enabled && module.HandleShortcuts ? "" : " (off)"), true, true);
 			}
 		}
 
-		private static void Update(Control control, string text, bool enabled = true, bool visible = true)
+		private static void Sync(Control control, string text, bool enabled = true, bool visible = true)
 		{
 			if (control.Text != text)
 				control.Text = text;
@@ -243,7 +243,7 @@ namespace ExcelHost
 				control.Visible = visible;
 		}
 
-		private static void Update(ToolStripItem item, string text, bool enabled, bool visible)
+		private static void Sync(ToolStripItem item, string text, bool enabled, bool visible)
 		{
 			if (item.Text != text)
 				item.Text = text;
@@ -312,7 +312,7 @@ namespace ExcelHost
 			Excel.Range selection = app.Selection as Excel.Range;
 			if (selection == null)
 				return;
-			string address = selection.Address[false, false];
+			string address = selection.get_Address(false, false);
 			nameBox.Text = "  " + address;
 			if (address == GridAddress())
 				return;

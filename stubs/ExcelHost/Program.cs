@@ -28,10 +28,8 @@ namespace ExcelHost
 			}
 
 			Application.EnableVisualStyles();
-			Excel.ApplicationClass app = new Excel.ApplicationClass();
-			Excel.Workbook workbook = app.Workbooks.Open(Path.GetFullPath(workbookPath));
 			Type moduleType = Host.FindModuleType(Path.GetFullPath(addinPath), progId);
-			Application.Run(new MainForm(app, workbook, moduleType));
+			Application.Run(new MainForm(new Excel.ApplicationClass(), moduleType, Path.GetFullPath(workbookPath)));
 			return 0;
 		}
 	}

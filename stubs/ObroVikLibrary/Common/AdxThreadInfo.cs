@@ -1,6 +1,7 @@
-// Stand-in for the maker's library licence state (ObroVik.AddIns.Common.AdxThreadInfo and
-// AdxThreadInfoProperties). The stand-in always refuses: the copy is not registered, not
-// activated and has no trial days left; any activation code is refused. Nothing passes it.
+// Stand-in for the maker's library licence state (ObroVik.AddIns.AdxThreadInfo and
+// ObroVik.AddIns.Common.AdxThreadInfoProperties). The stand-in always refuses: the copy is not
+// registered, not activated and has no trial days left; any activation code is refused. Nothing
+// passes it.
 using System;
 using System.Drawing;
 using System.Reflection;
@@ -12,17 +13,14 @@ namespace ObroVik.AddIns.Common
     /// <summary>What identifies the product to the licence code.</summary>
     public class AdxThreadInfoProperties
     {
-        public Type ThreadClass { get; private set; }
-        public ResourceManager Resources { get; private set; }
-        public Image ProductImage { get; private set; }
-        public Assembly ProductAssembly { get; private set; }
+        private ResourceManager resources;
+        private Assembly productAssembly;
 
+        /// <summary>The product's loader class, string resources, picture and assembly.</summary>
         public void Init(Type threadClass, ResourceManager resources, Image productImage, Assembly productAssembly)
         {
-            ThreadClass = threadClass;
-            Resources = resources;
-            ProductImage = productImage;
-            ProductAssembly = productAssembly;
+            this.resources = resources;
+            this.productAssembly = productAssembly;
         }
 
         /// <summary>The product's "ProductName" string, or the assembly name.</summary>
@@ -30,16 +28,24 @@ namespace ObroVik.AddIns.Common
         {
             get
             {
-                string name = Resources != null ? Resources.GetString("ProductName") : null;
-                return string.IsNullOrEmpty(name) ? ProductAssembly.GetName().Name : name;
+                string name = resources != null ? resources.GetString("ProductName") : DefaultName;
+                return string.IsNullOrEmpty(name) ? productAssembly.GetName().Name : name;
             }
         }
 
+        /// <summary>The name used when there are no product resources.</summary>
+        internal string DefaultName { get; set; }
+
         public Version ProductVersion
         {
-            get { return ProductAssembly.GetName().Version; }
+            get { return productAssembly.GetName().Version; }
         }
     }
+}
+
+namespace ObroVik.AddIns
+{
+    using ObroVik.AddIns.Common;
 
     public class AdxThreadInfo : IDisposable
     {
@@ -48,6 +54,15 @@ namespace ObroVik.AddIns.Common
         public AdxThreadInfo(AdxThreadInfoProperties properties)
         {
             Properties = properties;
+        }
+
+        /// <summary>The licence state of the add-in module that Excel loaded.</summary>
+        public AdxThreadInfo()
+        {
+            ObroVik.MSO.ADXAddinModule module = ObroVik.MSO.ADXAddinModule.CurrentInstance;
+            Properties = new AdxThreadInfoProperties();
+            Properties.Init(module.GetType(), null, null, module.GetType().Assembly);
+            Properties.DefaultName = module.AddinName;
         }
 
         public AdxThreadInfoProperties Properties { get; private set; }
@@ -64,6 +79,30 @@ namespace ObroVik.AddIns.Common
             get { return false; }
         }
 
+        /// <summary>No trial days left.</summary>
+        public int TrialDays
+        {
+            get { return 0; }
+        }
+
+        /// <summary>The licence record: there is none.</summary>
+        public string InfRec
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>The licence data: there is none.</summary>
+        public string DataPtr
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>The licence code's own entry points (activation dialog).</summary>
+        public AdxAppObject AppObject
+        {
+            get { return new AdxAppObject(this); }
+        }
+
         /// <summary>Checks an activation code: every code is refused.</summary>
         public bool Activate(string code)
         {
@@ -73,8 +112,14 @@ namespace ObroVik.AddIns.Common
         /// <summary>Shows the about box with the licence state and the activation box.</summary>
         public DialogResult ShowAboutForm(bool firstStart)
         {
+            return ShowAboutForm(firstStart, null);
+        }
+
+        /// <summary>The about box, owned by the given window.</summary>
+        public DialogResult ShowAboutForm(bool firstStart, Control owner)
+        {
             LicenseForm form = new LicenseForm(this, false);
-            return AdxHelper.FormsManager.ShowDialog(form, null);
+            return AdxHelper.FormsManager.ShowDialog(form, owner);
         }
 
         /// <summary>Shows the product's refusal: the trial has expired, buy or activate.</summary>
@@ -85,7 +130,7 @@ namespace ObroVik.AddIns.Common
         }
 
         /// <summary>A mailto link to the support address with the product and version.</summary>
-        public string GenerateSupportMail(string body)
+        public string GenerateSupportMail(string body = null)
         {
             string subject = Properties.ProductName + " " + Properties.ProductVersion;
             string link = "mailto:" + SupportAddress + "?subject=" + Uri.EscapeDataString(subject);
@@ -96,6 +141,22 @@ namespace ObroVik.AddIns.Common
 
         public void Dispose()
         {
+        }
+    }
+
+    public class AdxAppObject
+    {
+        private readonly AdxThreadInfo info;
+
+        internal AdxAppObject(AdxThreadInfo info)
+        {
+            this.info = info;
+        }
+
+        /// <summary>Shows the activation dialog for the product; any code typed in is refused.</summary>
+        public void Method2(string productName, string helpFile, string hostName)
+        {
+            info.ShowAboutForm(false);
         }
     }
 }

@@ -29,12 +29,10 @@ namespace ObroVik.AddIns.Common
             Remind
         }
 
+        /// <summary>A check for a single product or for the whole collection: both refuse.</summary>
         public AdxThreadInfoCheck(bool isCollection)
         {
-            IsCollection = isCollection;
         }
-
-        public bool IsCollection { get; private set; }
 
         /// <summary>Runs the check in the given dialogue mode. Always refuses.</summary>
         public bool Execute(AdxThreadInfoProperties properties, DialogueMode mode, DisplayModeParameters parameters, bool ownerIsExcel)

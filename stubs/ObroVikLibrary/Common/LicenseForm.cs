@@ -47,7 +47,7 @@ namespace ObroVik.AddIns.Common
             ActivateButton = new Button();
             ActivateButton.Text = TL.ui.btnActivate;
             ActivateButton.SetBounds(322, 120, 86, 24);
-            ActivateButton.Click += OnActivateClick;
+            ActivateButton.Click += (sender, e) => ActivateCode();
 
             Button close = new Button();
             close.Text = TL.ui.btnClose;
@@ -62,10 +62,14 @@ namespace ObroVik.AddIns.Common
         public TextBox CodeBox { get; private set; }
         public Button ActivateButton { get; private set; }
 
-        private void OnActivateClick(object sender, EventArgs e)
+        /// <summary>What the Activate button does: checks the code typed in, which is refused
+        /// with the product's message. Returns whether the product was activated.</summary>
+        public bool ActivateCode()
         {
-            if (!info.Activate(CodeBox.Text.Trim()))
+            bool activated = info.Activate(CodeBox.Text.Trim());
+            if (!activated)
                 Messages.ShowError(TL.messages.ActivationCodeRefused, info.Properties.ProductName);
+            return activated;
         }
     }
 }

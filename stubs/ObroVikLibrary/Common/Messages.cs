@@ -42,11 +42,6 @@ namespace ObroVik.AddIns.Common
             return Show(owner, text, caption, buttons, MessageBoxIcon.Information);
         }
 
-        public static DialogResult ShowInformation(Icon icon, string text, string caption)
-        {
-            return Show(null, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
-        }
-
         public static DialogResult ShowWarning(string text, string caption)
         {
             return Show(null, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -64,22 +59,19 @@ namespace ObroVik.AddIns.Common
 
         public static DialogResult ShowWarning(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, string checkText, ref bool isChecked)
         {
-            return Show(owner, text, caption, buttons, MessageBoxIcon.Warning, checkText, ref isChecked);
+            return Show(owner, null, text, caption, buttons, MessageBoxIcon.Warning, checkText, ref isChecked);
         }
 
+        /// <summary>A warning whose dialog carries the product's icon.</summary>
         public static DialogResult ShowWarning(Icon icon, string text, string caption)
         {
-            return Show(null, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            return ShowWarning(icon, text, caption, MessageBoxButtons.OK);
         }
 
         public static DialogResult ShowWarning(Icon icon, string text, string caption, MessageBoxButtons buttons)
         {
-            return Show(null, text, caption, buttons, MessageBoxIcon.Warning);
-        }
-
-        public static DialogResult ShowWarning(Icon icon, string text, string caption, MessageBoxButtons buttons, string checkText, ref bool isChecked)
-        {
-            return Show(null, text, caption, buttons, MessageBoxIcon.Warning, checkText, ref isChecked);
+            bool isChecked = false;
+            return Show(null, icon, text, caption, buttons, MessageBoxIcon.Warning, null, ref isChecked);
         }
 
         public static DialogResult ShowError(string text, string caption)
@@ -95,10 +87,10 @@ namespace ObroVik.AddIns.Common
         private static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             bool isChecked = false;
-            return Show(owner, text, caption, buttons, icon, null, ref isChecked);
+            return Show(owner, null, text, caption, buttons, icon, null, ref isChecked);
         }
 
-        private static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, string checkText, ref bool isChecked)
+        private static DialogResult Show(IWin32Window owner, Icon formIcon, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, string checkText, ref bool isChecked)
         {
             MessageInfo info = new MessageInfo();
             info.Text = text;
@@ -116,6 +108,9 @@ namespace ObroVik.AddIns.Common
             {
                 using (MessageForm form = new MessageForm(info))
                 {
+                    if (formIcon != null)
+                        form.Icon = formIcon;
+                    form.ShowIcon = formIcon != null;
                     result = owner != null ? form.ShowDialog(owner) : form.ShowDialog();
                     info.Checked = form.Checked;
                 }

@@ -1,10 +1,12 @@
-// Stand-in for the maker's library wizard step (ObroVik.AddIns.CustomTab): the base control of a
-// wizard page, with its header (caption, step text, picture tool tip), its step painter, and the
-// members the wizard calls on the active page (Initialize, Validate, Skip, SetRangeAddress, ...).
+// Stand-in for the maker's library wizard step (ObroVik.AddIns.CustomTab and HeaderToolTip): the
+// base control of a wizard page, with its header (caption, step text, picture tool tip), its step
+// painter, and the members the wizard calls on the active page (Initialize, Validate, Skip,
+// SetRangeAddress, ...).
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ObroVik.AddIns.XLMergeTables.Wizard;
 
 namespace ObroVik.AddIns
 {
@@ -54,23 +56,6 @@ namespace ObroVik.AddIns
         public virtual bool Skip()
         {
             return false;
-        }
-    }
-
-    /// <summary>Paints one dot per step reached in the bottom-right corner of the header.</summary>
-    public class StepsPainter
-    {
-        public int LineStep { get; set; }
-
-        public void Paint(Graphics graphics, Rectangle bounds)
-        {
-            int size = ObroVik.AddIns.Common.DPIUtils.GetSizeFromDpiInt(6);
-            int gap = size;
-            int x = bounds.Right - LineStep * (size + gap);
-            int y = bounds.Bottom - 2 * size;
-            using (Brush brush = new SolidBrush(Color.FromArgb(0, 114, 198)))
-                for (int i = 0; i < LineStep; i++)
-                    graphics.FillEllipse(brush, x + i * (size + gap), y, size, size);
         }
     }
 

@@ -28,6 +28,11 @@ namespace ObroVik.AddIns.Common.Marketing
                 handler(null, new CheckCompleteEventArgs(false));
         }
 
+        /// <summary>Shows a notice after a run when one is available; there is none here.</summary>
+        public static void ShowMarketingNoticeIfNeeded(AdxThreadInfoProperties properties)
+        {
+        }
+
         public static void ShowMarketingNotice()
         {
             Messages.ShowInformation(messages.NoNotice, string.Empty);

@@ -412,7 +412,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
         /// </summary>
         internal mtwWizard(AdxThreadInfo threadInfo) {
             this.storeThreadInfo = new ThreadInfo(threadInfo);
-            SkinManager.Default.RegisterAssembly(typeof(DevExpress.UserSkins.AblebitsSP).Assembly);
+            SkinManager.Default.RegisterAssembly(typeof(DevExpress.UserSkins.IxnenexSP).Assembly);
             this.InitializeComponent();
             imlTreelistHeaderImages.InsertImage(TooltipRes.Tooltip_Info_11x11, "Tooltip_Info_11x11", typeof(TooltipRes), WorkbookImageIndex);
             imlTreelistHeaderImages.Images.SetKeyName(WorkbookImageIndex, "Tooltip_Info_11x11");
@@ -987,7 +987,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
         /// shows it modally. Returns true only when the merge finished with DialogResult.OK.
         /// </summary>
         public static bool Execute(ADXAddinModule addinModule) {
-            SkinManager.Default.RegisterAssembly(typeof(DevExpress.UserSkins.AblebitsSP).Assembly);
+            SkinManager.Default.RegisterAssembly(typeof(DevExpress.UserSkins.IxnenexSP).Assembly);
             mtwWizard theForm = null;
             try {
                 bool success = false;
