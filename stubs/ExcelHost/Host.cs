@@ -1,6 +1,7 @@
 // Stand-in for Excel loading a COM add-in: creates the add-in module of an assembly the way the
 // add-in loader would, starts it, and closes it. Tests use it to drive the add-in without a window.
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -12,9 +13,16 @@ namespace ExcelHost
 	public static class Host
 	{
 		/// <summary>The public ADXAddinModule class with a [ProgId] in the assembly; with several,
-		/// the one whose ProgId is given.</summary>
+		/// the one whose ProgId is given. Assemblies asked for by name (such as a resource reader)
+		/// are also looked for in the add-in's folder.</summary>
 		public static Type FindModuleType(string assemblyPath, string progId)
 		{
+			string folder = Path.GetDirectoryName(Path.GetFullPath(assemblyPath));
+			AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+			{
+				string file = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+				return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+			};
 			Assembly assembly = Assembly.LoadFrom(assemblyPath);
 			Type[] modules = assembly.GetExportedTypes()
 				.Where(t => typeof(ADXAddinModule).IsAssignableFrom(t) && !t.IsAbstract && t.GetCustomAttribute<ProgIdAttribute>() != null)
