@@ -4,9 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Microsoft.Win32;
-using ObroVik.AddIns.XLMergeTables.Exceptions;
 using ObroVik.MSO;
-using ObroVik.AddIns.XLMergeTables.SmartRangeControl;
 
 namespace ObroVik.AddIns.XLMergeTables
 {

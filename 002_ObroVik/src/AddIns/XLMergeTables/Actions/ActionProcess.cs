@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using ObroVik.AddIns.Common;
 using ObroVik.AddIns.Common.XL;
 using ObroVik.AddIns.XLMergeTables.Classes;
-using ObroVik.AddIns.XLMergeTables.XLTypes;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace ObroVik.AddIns.XLMergeTables.Actions {

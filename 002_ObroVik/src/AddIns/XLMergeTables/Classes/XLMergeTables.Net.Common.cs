@@ -7,11 +7,8 @@ namespace ObroVik.AddIns.XLMergeTables.Classes
     using System.Windows.Forms;
 
     using ObroVik.AddIns.Common;
-    using ObroVik.AddIns.Common.Option;
-    using ObroVik.AddIns.Common.VSTO;
     using ObroVik.AddIns.Common.XL;
     using ObroVik.AddIns.XLMergeTables.Forms;
-    using ObroVik.AddIns.XLMergeTables.Main;
     using Microsoft.Office.Core;
     using Microsoft.Office.Interop.Excel;
     #endregion
