@@ -120,6 +120,7 @@ namespace ObroVik.AddIns.XLMergeTables
 
 		private void onModule_AddinFinalize(object sender, EventArgs e)
 		{
+			Options.Instance.Save();
 			AdxHelper.FormsManager.DisposeStatic();
 		}
 

@@ -407,6 +407,8 @@ namespace ObroVik.AddIns.XLMergeTables
         internal AsyncDispatcher()
         {
             System.Windows.Forms.CreateParams cp = new System.Windows.Forms.CreateParams();
+            // Mono's window driver cannot create a window whose caption is null.
+            cp.Caption = string.Empty;
             CreateHandle(cp);
 
             thisHandle = this.Handle;

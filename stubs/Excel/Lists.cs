@@ -151,6 +151,16 @@ namespace Microsoft.Office.Interop.Excel {
 			// ClosedXML keeps a column's conditions as its (internal) filter entries
 			conditions = ((IEnumerable)column).Cast<object>().ToList();
 			regular = column.FilterType == XLFilterType.Regular;
+			DropEmptyColumns(filter);
+		}
+
+		/// <summary>ClosedXML keeps an entry for a column that was only read or cleared, and can't save
+		/// a workbook with such an entry (Excel has no criteria for it): those entries are dropped.</summary>
+		static void DropEmptyColumns(IXLAutoFilter filter) {
+			var columns = (IDictionary)filter.GetType().GetField("_columns", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(filter);
+			foreach (object key in columns.Keys.Cast<object>().ToList())
+				if (!((IEnumerable)columns[key]).Cast<object>().Any())
+					columns.Remove(key);
 		}
 
 		static object Read(object condition, string property) {
@@ -226,6 +236,7 @@ namespace Microsoft.Office.Interop.Excel {
 				}
 			}
 			filter.Reapply();
+			DropEmptyColumns(filter);
 		}
 
 		static Tuple<string, string> Split(string criterion) {

@@ -84,7 +84,7 @@ namespace ObroVik.AddIns.Common
             return Show(owner, text, caption, buttons, MessageBoxIcon.Question);
         }
 
-        private static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        internal static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             bool isChecked = false;
             return Show(owner, null, text, caption, buttons, icon, null, ref isChecked);

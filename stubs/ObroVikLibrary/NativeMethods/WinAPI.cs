@@ -40,10 +40,22 @@ namespace ObroVik.NativeMethods
         }
 
         /// <summary>The active window of the desktop as far as this process knows it: its active
-        /// form, or zero when none of its forms is active.</summary>
+        /// form. With no window manager (Xvfb) no form is ever active and X gives the keyboard to
+        /// the window under the mouse pointer: then the latest shown form of this process under
+        /// the pointer. Zero when there is none.</summary>
         public static IntPtr GetForegroundWindow()
         {
-            return GetActiveWindow();
+            IntPtr active = GetActiveWindow();
+            if (active != IntPtr.Zero)
+                return active;
+            Point pointer = Control.MousePosition;
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+            {
+                Form form = Application.OpenForms[i];
+                if (form.Visible && form.Bounds.Contains(pointer))
+                    return form.Handle;
+            }
+            return IntPtr.Zero;
         }
 
         /// <summary>WinForms windows have no class names: Excel's main window is "XLMAIN", any

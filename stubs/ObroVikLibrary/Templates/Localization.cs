@@ -20,6 +20,8 @@ namespace ObroVik.AddIns.Templates.Localization
         public static string btnActivate { get { return "Activate"; } }
         public static string btnNotice { get { return "Notice"; } }
         public static string btnBuy { get { return "Buy now"; } }
+        public static string btnContinue { get { return "Continue"; } }
+        public static string TrialDaysLeftFormat { get { return "This is a trial copy: {0} days left."; } }
         public static string AboutCaption { get { return "About {0}"; } }
         public static string TrialCaption { get { return "{0} - trial"; } }
         public static string VersionFormat { get { return "Version {0}"; } }

@@ -32,6 +32,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
     using Font = System.Drawing.Font;
     using Point = System.Drawing.Point;
     using Rectangle = System.Drawing.Rectangle;
+    using CheckboxTreeList = DevExpress.XtraTreeList.TreeList;
 
     internal class mtwWizard : XtraForm {
         private enum AsyncCommand {
