@@ -15,7 +15,7 @@ using P1 = part001::ObroVik.AddIns.XLMergeTables;
 namespace MergeTables.Tests.Part001
 {
     /// <summary>The wizard's Finish: ActionProcess.Run with the choices the steps make.</summary>
-    public class MergeTests
+    public class MergeTests : IDisposable
     {
         const string Backup = "Merge Backup";
         static readonly double SkyBlue = ColorTranslator.ToOle(Color.SkyBlue);
@@ -23,6 +23,17 @@ namespace MergeTables.Tests.Part001
 
         readonly List<string> messages = new List<string>();
         Excel.Application app;
+
+        public MergeTests()
+        {
+            ResetOptions();
+        }
+
+        /// <summary>Excel saves the options on closing: no test leaves its choices behind.</summary>
+        public void Dispose()
+        {
+            ResetOptions();
+        }
 
         [Fact]
         public void FinishWritesTheMergeIntoTheSheetAndReportsIt()
@@ -48,33 +59,33 @@ namespace MergeTables.Tests.Part001
         [Fact]
         public void OptionsChosenInOneRunAreLoadedInTheNext()
         {
-            ResetOptions();
+            P1.Options options = P1.Options.Instance;
+            var excel = new Excel.ApplicationClass();
+            AdxHelper.FormsManager.DialogHandler = form => DialogResult.Cancel;
             try
             {
-                P1.Options options = P1.Options.Instance;
-                Merge(TestWorkbook.MainAndLookup(), "ID", new[] { "Price" }, new string[0], () =>
-                {
-                    options.CaseSensitiveMatch = true;
-                    options.AddDuplicateRows = true;
-                    options.AddStatusColumn = false;
-                    options.UpdatedValuesColor = Color.Gold;
-                }, () => { });
-
-                // Excel has closed; the next start loads the options anew.
-                options.CaseSensitiveMatch = false;
-                options.AddDuplicateRows = false;
-                options.AddStatusColumn = true;
-                options.UpdatedValuesColor = Color.SkyBlue;
-                options.Load();
-                Assert.True(options.CaseSensitiveMatch);
-                Assert.True(options.AddDuplicateRows);
-                Assert.False(options.AddStatusColumn);
-                Assert.Equal(Color.Gold.ToArgb(), options.UpdatedValuesColor.ToArgb());
+                ADXAddinModule module = Host.Load(typeof(P1.AddinModule), excel, TestWorkbook.MainAndLookup());
+                options.CaseSensitiveMatch = true;
+                options.AddDuplicateRows = true;
+                options.AddStatusColumn = false;
+                options.UpdatedValuesColor = Color.Gold;
+                Host.Close(module, excel);
             }
             finally
             {
-                ResetOptions();
+                AdxHelper.FormsManager.DialogHandler = null;
             }
+
+            // The next start loads the options anew.
+            options.CaseSensitiveMatch = false;
+            options.AddDuplicateRows = false;
+            options.AddStatusColumn = true;
+            options.UpdatedValuesColor = Color.SkyBlue;
+            options.Load();
+            Assert.True(options.CaseSensitiveMatch);
+            Assert.True(options.AddDuplicateRows);
+            Assert.False(options.AddStatusColumn);
+            Assert.Equal(Color.Gold.ToArgb(), options.UpdatedValuesColor.ToArgb());
         }
 
         [Fact]
