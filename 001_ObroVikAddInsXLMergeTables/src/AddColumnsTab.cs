@@ -310,6 +310,7 @@ namespace ObroVik.AddIns.XLMergeTables
 
         private void OnTrAddColumnsDoubleClick(object sender, EventArgs e)
         {
+            ShowEditor(true);
         }
 
         private void OnTrAddColumnsHiddenEditor(object sender, EventArgs e)

@@ -627,17 +627,25 @@ namespace Microsoft.Office.Interop.Excel {
 			return true;
 		}
 
-		/// <summary>Pastes the source's first area onto each destination area: a single cell receives
-		/// the whole source, a multiple of the source's size is tiled with it.</summary>
+		/// <summary>Pastes the source onto each destination area: a single cell receives the whole
+		/// source, a multiple of the source's size is tiled with it.</summary>
 		static void Paste(Range source, Range destination, XlPasteType type) {
-			Rect s = source.First;
+			// Several areas copy as one block when they share their columns (stacked top to bottom)
+			// or their rows (side by side); other multiple selections can't be copied.
+			List<Rect> areas = source.AreaList;
+			bool stacked = areas.All(a => a.C1 == areas[0].C1 && a.C2 == areas[0].C2);
+			if (!stacked && !areas.All(a => a.R1 == areas[0].R1 && a.R2 == areas[0].R2))
+				throw new COMException("This action won't work on multiple selections.", unchecked((int)0x800A03EC));
+			List<int> rowList = (stacked ? areas.OrderBy(a => a.R1) : areas.Take(1)).SelectMany(a => Enumerable.Range(a.R1, a.Rows)).ToList();
+			List<int> columnList = (stacked ? areas.Take(1) : areas.OrderBy(a => a.C1)).SelectMany(a => Enumerable.Range(a.C1, a.Columns)).ToList();
+			var s = new Rect(1, 1, rowList.Count, columnList.Count);
 			IXLWorksheet sx = source.Sheet.X, dx = destination.Sheet.X;
 			var values = new XLCellValue[s.Rows, s.Columns];
 			var formulas = new string[s.Rows, s.Columns];
 			var styles = new IXLStyle[s.Rows, s.Columns];
 			for (int r = 0; r < s.Rows; r++)
 				for (int c = 0; c < s.Columns; c++) {
-					IXLCell cell = sx.Cell(s.R1 + r, s.C1 + c);
+					IXLCell cell = sx.Cell(rowList[r], columnList[c]);
 					values[r, c] = cell.Value;
 					formulas[r, c] = cell.HasFormula ? cell.FormulaR1C1 : null;
 					styles[r, c] = cell.Style;
@@ -651,20 +659,20 @@ namespace Microsoft.Office.Interop.Excel {
 						int sr = r % s.Rows, sc = c % s.Columns;
 						switch (type) {
 							case XlPasteType.xlPasteValues:
-								cell.Value = values[sr, sc];
+								XlValues.Put(cell, values[sr, sc]);
 								break;
 							case XlPasteType.xlPasteValuesAndNumberFormats:
-								cell.Value = values[sr, sc];
+								XlValues.Put(cell, values[sr, sc]);
 								XlValues.SetNumberFormatCode(cell.Style.NumberFormat, XlValues.NumberFormatCode(styles[sr, sc].NumberFormat));
 								break;
 							case XlPasteType.xlPasteFormats:
 								cell.Style = styles[sr, sc];
 								break;
 							case XlPasteType.xlPasteFormulas:
-								if (formulas[sr, sc] != null) cell.FormulaR1C1 = formulas[sr, sc]; else cell.Value = values[sr, sc];
+								if (formulas[sr, sc] != null) cell.FormulaR1C1 = formulas[sr, sc]; else XlValues.Put(cell, values[sr, sc]);
 								break;
 							default:
-								if (formulas[sr, sc] != null) cell.FormulaR1C1 = formulas[sr, sc]; else cell.Value = values[sr, sc];
+								if (formulas[sr, sc] != null) cell.FormulaR1C1 = formulas[sr, sc]; else XlValues.Put(cell, values[sr, sc]);
 								cell.Style = styles[sr, sc];
 								break;
 						}
@@ -713,8 +721,11 @@ namespace Microsoft.Office.Interop.Excel {
 			return i < text.Length ? text.Substring(i) : null;
 		}
 
-		/// <summary>Sorts the rows of the range top to bottom by up to three key columns. Excel's order:
-		/// numbers, text (case-insensitive unless MatchCase), logicals, with blanks last either way.</summary>
+		/// <summary>Sorts the rows of the range top to bottom by up to three key columns (stable), moving
+		/// whole rows of the range with their formats. Excel's order: numbers, text (case-insensitive
+		/// unless MatchCase), logicals, errors, with blanks last either way. Texts compare as the
+		/// lookup functions compare them (MATCH, VLOOKUP), except that the sort skips hyphens and
+		/// apostrophes, as Excel's word sort does.</summary>
 		public object Sort(object Key1 = null, XlSortOrder Order1 = XlSortOrder.xlAscending, object Key2 = null, object Type = null,
 			XlSortOrder Order2 = XlSortOrder.xlAscending, object Key3 = null, XlSortOrder Order3 = XlSortOrder.xlAscending,
 			XlYesNoGuess Header = XlYesNoGuess.xlNo, object OrderCustom = null, object MatchCase = null,
@@ -723,21 +734,67 @@ namespace Microsoft.Office.Interop.Excel {
 			XlSortDataOption DataOption3 = XlSortDataOption.xlSortNormal) {
 			Rect a = First;
 			int header = Header == XlYesNoGuess.xlYes || (Header == XlYesNoGuess.xlGuess && ListHeaderRows > 0) ? 1 : 0;
-			if (a.Rows - header < 2)
+			int top = a.R1 + header;
+			if (a.R2 - top < 1)
 				return true;
 			bool matchCase = !XlValues.IsMissing(MatchCase) && Convert.ToBoolean(MatchCase);
-			IXLRange body = X.Range(a.R1 + header, a.C1, a.R2, a.C2);
-			body.SortColumns.Clear();
-			var keys = new[] { Tuple.Create(Key1, Order1), Tuple.Create(Key2, Order2), Tuple.Create(Key3, Order3) };
-			foreach (var key in keys) {
-				if (XlValues.IsMissing(key.Item1))
-					continue;
-				int column = KeyColumn(key.Item1) - a.C1 + 1;
-				body.SortColumns.Add(column, key.Item2 == XlSortOrder.xlDescending ? XLSortOrder.Descending : XLSortOrder.Ascending, true, matchCase);
-			}
-			body.Sort();
+			var keys = new[] { Tuple.Create(Key1, Order1), Tuple.Create(Key2, Order2), Tuple.Create(Key3, Order3) }
+				.Where(k => !XlValues.IsMissing(k.Item1)).Select(k => Tuple.Create(KeyColumn(k.Item1), k.Item2 == XlSortOrder.xlDescending)).ToList();
+			var order = Enumerable.Range(top, a.R2 - top + 1).OrderBy(r => r, Comparer<int>.Create((r1, r2) => {
+				foreach (var key in keys) {
+					int c = SortCompare(X.Cell(r1, key.Item1).Value, X.Cell(r2, key.Item1).Value, key.Item2, matchCase);
+					if (c != 0)
+						return c;
+				}
+				return 0;
+			})).ToList();
+			int columns = a.Columns;
+			var values = new XLCellValue[order.Count, columns];
+			var formulas = new string[order.Count, columns];
+			var styles = new IXLStyle[order.Count, columns];
+			for (int i = 0; i < order.Count; i++)
+				for (int c = 0; c < columns; c++) {
+					IXLCell cell = X.Cell(order[i], a.C1 + c);
+					values[i, c] = cell.Value;
+					formulas[i, c] = cell.HasFormula ? cell.FormulaR1C1 : null;
+					styles[i, c] = cell.Style;
+				}
+			for (int i = 0; i < order.Count; i++)
+				for (int c = 0; c < columns; c++) {
+					IXLCell cell = X.Cell(top + i, a.C1 + c);
+					if (formulas[i, c] != null) cell.FormulaR1C1 = formulas[i, c]; else XlValues.Put(cell, values[i, c]);
+					cell.Style = styles[i, c];
+				}
 			Sheet.RaiseChange(this);
 			return true;
+		}
+
+		static int SortCompare(XLCellValue x, XLCellValue y, bool descending, bool matchCase) {
+			if (x.IsBlank || y.IsBlank)
+				return x.IsBlank == y.IsBlank ? 0 : x.IsBlank ? 1 : -1;
+			int c = SortGroup(x).CompareTo(SortGroup(y));
+			if (c == 0) {
+				if (x.IsText) {
+					StringComparison comparison = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+					string tx = x.GetText(), ty = y.GetText();
+					c = string.Compare(WordSortText(tx), WordSortText(ty), comparison);
+					if (c == 0)
+						c = tx.Length.CompareTo(ty.Length);
+				}
+				else if (x.IsBoolean)
+					c = x.GetBoolean().CompareTo(y.GetBoolean());
+				else if (!x.IsError)
+					c = x.GetUnifiedNumber().CompareTo(y.GetUnifiedNumber());
+			}
+			return descending ? -c : c;
+		}
+
+		static int SortGroup(XLCellValue v) {
+			return v.IsText ? 1 : v.IsBoolean ? 2 : v.IsError ? 3 : 0;
+		}
+
+		static string WordSortText(string text) {
+			return text.Replace("-", string.Empty).Replace("'", string.Empty);
 		}
 
 		int KeyColumn(object key) {

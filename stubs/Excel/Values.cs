@@ -101,7 +101,16 @@ namespace Microsoft.Office.Interop.Excel {
 			if (formula != null)
 				cell.FormulaA1 = formula;
 			else
-				cell.Value = v.Value;
+				Put(cell, v.Value);
+		}
+
+		/// <summary>Puts a cell value into a cell as it is (ClosedXML would take a text's leading
+		/// apostrophe for Excel's text mark and drop it).</summary>
+		internal static void Put(IXLCell cell, XLCellValue v) {
+			if (v.IsText && v.GetText().StartsWith("'"))
+				cell.Value = "'" + v.GetText();
+			else
+				cell.Value = v;
 		}
 
 		internal static string ErrorText(XLError e) {

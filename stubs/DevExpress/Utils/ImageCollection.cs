@@ -31,6 +31,10 @@ namespace DevExpress.Utils
     /// <summary>Serialized images of an ImageCollection, as form resources hold them.</summary>
     public class ImageCollectionStreamer
     {
+        /// <summary>Read from a form's resources (the file the resource names).</summary>
+        public ImageCollectionStreamer(System.IO.Stream stream)
+        {
+        }
     }
 
     public class ImageCollection : Component, ISupportInitialize

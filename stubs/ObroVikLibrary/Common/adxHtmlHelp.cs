@@ -1,5 +1,6 @@
 // Stand-in for the maker's library help opener (ObroVik.AddIns.Common.adxHtmlHelp): opens a help
-// page with the system's browser; when nothing can open it, nothing happens.
+// page with the system's browser; when nothing can open it, nothing happens. Stand-in-only test
+// hook: when adxHtmlHelp.Handler is set, it gets the page instead of the browser.
 using System;
 using System.Diagnostics;
 
@@ -7,6 +8,9 @@ namespace ObroVik.AddIns.Common
 {
     public static class adxHtmlHelp
     {
+        /// <summary>Stand-in-only test hook: receives the page instead of the browser.</summary>
+        public static Action<string> Handler;
+
         /// <summary>Opens the help page.</summary>
         public static void ShowHelp(string link)
         {
@@ -21,6 +25,11 @@ namespace ObroVik.AddIns.Common
             string url = string.IsNullOrEmpty(hostVersion)
                 ? link
                 : link + (link.Contains("?") ? "&" : "?") + "ver=" + Uri.EscapeDataString(hostVersion);
+            if (Handler != null)
+            {
+                Handler(url);
+                return;
+            }
             try
             {
                 Process.Start(url);

@@ -17,6 +17,9 @@ namespace ObroVik.AddIns
 
         public CustomTab()
         {
+            // The page's design size, the wizard's step area: the pages' designers place and
+            // anchor their controls in it.
+            Size = new Size(604, 438);
             stepsPainter = new StepsPainter();
             headerToolTip = new HeaderToolTip();
             headerToolTip.Dock = DockStyle.Top;

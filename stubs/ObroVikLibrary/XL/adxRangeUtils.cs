@@ -112,7 +112,7 @@ namespace ObroVik.AddIns.Common.XL
         }
 
         /// <summary>Replaces the formulas of the range by their values (errors stay errors, texts
-        /// stay texts).</summary>
+        /// stay texts; a text's leading apostrophe is taken as Excel's text mark, as when typed).</summary>
         public static void RangeValueToConst(Excel.Range range, ConstConversionType conversion)
         {
             Excel.Range formulas = SpecialCells(range, Excel.XlCellType.xlCellTypeFormulas, null);
@@ -145,9 +145,10 @@ namespace ObroVik.AddIns.Common.XL
             }
         }
 
+        /// <summary>True when the range is one cell (a column of a Columns view counts its cells).</summary>
         public static bool IsSingleCellRange(Excel.Range range)
         {
-            return range.Count == 1;
+            return range.Cells.Count == 1;
         }
 
         /// <summary>The rows of all areas together.</summary>
@@ -275,7 +276,7 @@ namespace ObroVik.AddIns.Common.XL
             foreach (Excel.Range area in range.Areas)
             {
                 object level = area.Rows.OutlineLevel;
-                if (level == null || Convert.ToInt32(level) > 1)
+                if (level == null || level is DBNull || Convert.ToInt32(level) > 1)
                     return true;
             }
             return false;
@@ -344,7 +345,8 @@ namespace ObroVik.AddIns.Common.XL
         }
 
         // Values read through Value2, made fit to be written back as typed input: errors (their
-        // Int32 codes) as errors, texts behind an apostrophe so they stay texts.
+        // Int32 codes) as errors, texts behind an apostrophe so they stay texts (unless they begin
+        // with one already).
         private static object AsInput(object values, Func<string, string> changeText)
         {
             object[,] array = values as object[,];
@@ -363,7 +365,10 @@ namespace ObroVik.AddIns.Common.XL
                 return new ErrorWrapper((int)value);
             string text = value as string;
             if (text != null && text.Length > 0)
-                return "'" + (changeText != null ? changeText(text) : text);
+            {
+                text = changeText != null ? changeText(text) : text;
+                return text[0] == '\'' ? text : "'" + text;
+            }
             return value;
         }
 
