@@ -148,8 +148,10 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
         && !(ap.SecondSource.BaseRange.Areas.Count == 1 && ap.SecondSource.BaseRange.Rows.Count == 1);
             
       // RangeChanged is consumed here. A new lookup range unchecks every row, because the chosen
-      // lookup columns belong to the old range. Setting Checked also runs
-      // cbRangeHasHeader_CheckedChanged.
+      // lookup columns belong to the old range. Setting Checked runs
+      // cbRangeHasHeader_CheckedChanged only when the box changes, so it is run below for the
+      // same-name pairs of the new columns.
+      bool rangeChanged = ap.SecondSource.RangeChanged || ap.FirstSource.RangeChanged;
       if (ap.SecondSource.RangeChanged)
       {
         ap.SecondSource.RangeChanged = false;
@@ -164,6 +166,8 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
         this.RefreshRange1CountLabels();
         this.RefershAutoDetectButtonState();
       }
+      if (rangeChanged)
+        this.cbRangeHasHeader_CheckedChanged(null, EventArgs.Empty);
 
       // The first row is focused when nothing is focused yet, so the keyboard works on entry.
       if (this.tblKeyColumns.FocusedNode == null 

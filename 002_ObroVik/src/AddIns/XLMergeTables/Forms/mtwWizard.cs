@@ -1648,13 +1648,16 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
 
         #region SourceCTR_AfterFillColumnNames
         /// <summary>
-        /// Master table columns changed: the key columns are refilled. When only text changed, the
-        /// display-columns list is repainted too.
+        /// Master table columns changed: the key columns are refilled, and so are the display
+        /// columns, whose master columns were the old ones. When only text changed, the
+        /// display-columns list is repainted instead.
         /// </summary>
         private void SourceCTR_AfterFillColumnNames(Object Obj, bool AOnlyRefreshText) {
             this.GetKeyColumnsPanel().AfterFillColumnNames(AOnlyRefreshText);
             if (AOnlyRefreshText) {
                 this.GetDisplayColumnsPanel().DisplayColumns.Refresh();
+            } else {
+                this.GetDisplayColumnsPanel().AfterFillColumnNames(false);
             }
         }
         #endregion SourceCTR_AfterFillColumnNames
