@@ -191,7 +191,7 @@ namespace ObroVik.AddIns.XLMergeTables.Actions {
 					autoCorrect.GetType().InvokeMember("AutoExpandListRange", BindingFlags.SetProperty, null, autoCorrect, new object[] {newAutoExpandListRange});
 				}
 				adxExcelUtils.Application.EnableEvents = oldEnableEvents;
-				clipwinvisible = adxExcelUtils.Application.ClipboardWindowVisible;
+				adxExcelUtils.Application.ClipboardWindowVisible = clipwinvisible;
 				adxExcelUtils.Application.StatusBar = false;
 				adxExcelUtils.Application.ScreenUpdating = true;
 				adxExcelUtils.Application.Cursor = Excel.XlMousePointer.xlNorthwestArrow;
@@ -704,7 +704,7 @@ namespace ObroVik.AddIns.XLMergeTables.Actions {
 							adxUtils.ReleaseComObject(statusCells);
 							statusCells = null;
 						}
-						FirstSource.ProcessedRowsCount += rngSource.Rows.Count;
+						FirstSource.ProcessedRowsCount += adxRangeUtils.RowsCount(rngSource);
 						DoStep();
 						DoProcessRows();
 					} // if rngSource != null
