@@ -15,7 +15,7 @@ namespace ObroVik.MSO
 
 	public enum ADXOfficeHostApp { ohaExcel }
 
-	public enum OfficeColorScheme { Blue }
+	public enum OfficeColorScheme { }
 
 	public class ADXRibbonBeforeLoadEventArgs : EventArgs
 	{
@@ -68,7 +68,6 @@ namespace ObroVik.MSO
 
 		public event ADXEvents_EventHandler AddinInitialize;
 		public event ADXEvents_EventHandler AddinStartupComplete;
-		public event ADXEvents_EventHandler AddinBeginShutdown;
 		public event ADXEvents_EventHandler AddinFinalize;
 		public event ADXRibbonBeforeLoad_EventHandler OnRibbonBeforeLoad;
 		public event OfficeColorSchemeChanged_EventHandler OfficeColorSchemeChanged;
@@ -107,12 +106,10 @@ namespace ObroVik.MSO
 				AddinStartupComplete(this, EventArgs.Empty);
 		}
 
-		/// <summary>Stand-in only, called by the host when Excel closes: fires AddinBeginShutdown
-		/// and AddinFinalize, then disconnects the Excel events.</summary>
+		/// <summary>Stand-in only, called by the host when Excel closes: fires AddinFinalize, then
+		/// disconnects the Excel events.</summary>
 		public void Shutdown()
 		{
-			if (AddinBeginShutdown != null)
-				AddinBeginShutdown(this, EventArgs.Empty);
 			if (AddinFinalize != null)
 				AddinFinalize(this, EventArgs.Empty);
 			foreach (ADXExcelAppEvents events in Components<ADXExcelAppEvents>())

@@ -14,22 +14,19 @@ namespace ObroVik.MSO
 
 	public enum ADXRibbonXControlSize
 	{
-		adxRibbonXControlSizeRegular,
-		adxRibbonXControlSizeLarge,
+		// 0, a size not set, is the regular size
+		adxRibbonXControlSizeLarge = 1,
 		RibbonControlSizeLarge = adxRibbonXControlSizeLarge
 	}
 
 	/// <summary>The ribbon control passed to a click handler.</summary>
 	public interface IRibbonControl
 	{
-		string Id { get; }
 	}
 
 	public interface IADXRibbonComponent
 	{
-		string Id { get; set; }
 		bool Enabled { get; set; }
-		bool Visible { get; set; }
 	}
 
 	public abstract class ADXRibbonComponent : Component, IADXRibbonComponent
@@ -110,17 +107,11 @@ namespace ObroVik.MSO
 		public void PerformClick()
 		{
 			if (Visible && Enabled && OnClick != null)
-				OnClick(this, new RibbonControl(Id), false);
+				OnClick(this, new RibbonControl(), false);
 		}
 
 		private class RibbonControl : IRibbonControl
 		{
-			public RibbonControl(string id)
-			{
-				Id = id;
-			}
-
-			public string Id { get; private set; }
 		}
 	}
 }

@@ -86,9 +86,9 @@ namespace Microsoft.Office.Interop.Excel {
 		}
 
 		/// <summary>Parses an A1 or R1C1 reference such as "$A$1:$B$5", "A:C", "3:4", "Sheet1!A1,C3",
-		/// "'[Book 1.xlsx]My sheet'!R1C1:R2C2" or "R[1]C[-1]" (relative to baseRow/baseCol). Returns null
+		/// "'[Book 1.xlsx]My sheet'!R1C1:R2C2" or "R[1]C[-1]" (relative to A1). Returns null
 		/// when the text is no reference.</summary>
-		internal static ParsedReference Parse(string text, XlReferenceStyle style, int baseRow = 1, int baseCol = 1) {
+		internal static ParsedReference Parse(string text, XlReferenceStyle style) {
 			if (text == null)
 				return null;
 			text = text.Trim();
@@ -99,7 +99,7 @@ namespace Microsoft.Office.Interop.Excel {
 			var result = new ParsedReference();
 			string refs = SplitSheet(text, out result.Book, out result.Sheet);
 			foreach (string part in refs.Split(',')) {
-				Rect rect = style == XlReferenceStyle.xlR1C1 ? ParseR1C1Area(part.Trim(), baseRow, baseCol) : ParseA1Area(part.Trim());
+				Rect rect = style == XlReferenceStyle.xlR1C1 ? ParseR1C1Area(part.Trim()) : ParseA1Area(part.Trim());
 				if (rect == null)
 					return null;
 				result.Areas.Add(rect);
@@ -137,14 +137,14 @@ namespace Microsoft.Office.Interop.Excel {
 			return null;
 		}
 
-		static Rect ParseR1C1Area(string s, int baseRow, int baseCol) {
+		static Rect ParseR1C1Area(string s) {
 			string[] ends = s.Split(':');
 			if (ends.Length > 2)
 				return null;
-			int[] a = ParseR1C1Part(ends[0], baseRow, baseCol);
+			int[] a = ParseR1C1Part(ends[0]);
 			if (a == null)
 				return null;
-			int[] b = ends.Length == 2 ? ParseR1C1Part(ends[1], baseRow, baseCol) : a;
+			int[] b = ends.Length == 2 ? ParseR1C1Part(ends[1]) : a;
 			if (b == null)
 				return null;
 			// a part without a row (or column) number means whole columns (or rows)
@@ -153,8 +153,9 @@ namespace Microsoft.Office.Interop.Excel {
 			return Valid(r1, c1) && Valid(r2, c2) ? new Rect(r1, c1, r2, c2) : null;
 		}
 
-		/// <summary>Returns {row, column}; 0 stands for "all" (a part like "R2" or "C3").</summary>
-		static int[] ParseR1C1Part(string s, int baseRow, int baseCol) {
+		/// <summary>Returns {row, column}; 0 stands for "all" (a part like "R2" or "C3"); relative
+		/// parts count from A1.</summary>
+		static int[] ParseR1C1Part(string s) {
 			if (s.Length == 0)
 				return null;
 			Match m = R1C1Part.Match(s);
@@ -162,16 +163,16 @@ namespace Microsoft.Office.Interop.Excel {
 				return null;
 			bool hasR = s[0] == 'R' || s[0] == 'r';
 			bool hasC = s.IndexOf('C') >= 0 || s.IndexOf('c') >= 0;
-			int row = hasR ? PartValue(m.Groups[1].Value, baseRow) : 0;
-			int col = hasC ? PartValue(m.Groups[2].Value, baseCol) : 0;
+			int row = hasR ? PartValue(m.Groups[1].Value) : 0;
+			int col = hasC ? PartValue(m.Groups[2].Value) : 0;
 			return new[] { row, col };
 		}
 
-		static int PartValue(string v, int basis) {
+		static int PartValue(string v) {
 			if (v.Length == 0)
-				return basis;
+				return 1;
 			if (v[0] == '[')
-				return basis + int.Parse(v.Substring(1, v.Length - 2), CultureInfo.InvariantCulture);
+				return 1 + int.Parse(v.Substring(1, v.Length - 2), CultureInfo.InvariantCulture);
 			return int.Parse(v, CultureInfo.InvariantCulture);
 		}
 

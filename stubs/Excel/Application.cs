@@ -13,18 +13,11 @@ namespace Microsoft.Office.Interop.Excel {
 	public delegate void AppEvents_WorkbookActivateEventHandler(Workbook Wb);
 	public delegate void AppEvents_WorkbookDeactivateEventHandler(Workbook Wb);
 	public delegate void AppEvents_SheetActivateEventHandler(object Sh);
-	public delegate void AppEvents_SheetDeactivateEventHandler(object Sh);
 	public delegate void AppEvents_SheetSelectionChangeEventHandler(object Sh, Range Target);
 	public delegate void AppEvents_WindowActivateEventHandler(Workbook Wb, Window Wn);
-	public delegate void AppEvents_WindowDeactivateEventHandler(Workbook Wb, Window Wn);
-	public delegate void AppEvents_WorkbookBeforeCloseEventHandler(Workbook Wb, ref bool Cancel);
-	public delegate void AppEvents_SheetChangeEventHandler(object Sh, Range Target);
-	public delegate void AppEvents_NewWorkbookEventHandler(Workbook Wb);
-	public delegate void AppEvents_WorkbookOpenEventHandler(Workbook Wb);
 
 	public interface _Application {
 		Application Application { get; }
-		string Name { get; }
 		string Version { get; }
 		int Hwnd { get; }
 		bool Ready { get; }
@@ -45,18 +38,11 @@ namespace Microsoft.Office.Interop.Excel {
 		object StatusBar { get; set; }
 		XlCutCopyMode CutCopyMode { get; set; }
 		XlReferenceStyle ReferenceStyle { get; set; }
-		InternationalAccessor International { get; }
-		object get_International(object Index = null);
 		WorksheetFunction WorksheetFunction { get; }
-		AutoCorrect AutoCorrect { get; }
 		Microsoft.Office.Core.CommandBars CommandBars { get; }
-		RangeAccessor Range { get; }
-		Range get_Range(object Cell1, object Cell2 = null);
-		object ConvertFormula(object Formula, XlReferenceStyle FromReferenceStyle, object ToReferenceStyle = null, object ToAbsolute = null, object RelativeTo = null);
+		object ConvertFormula(object Formula, XlReferenceStyle FromReferenceStyle, object ToReferenceStyle = null);
 		object InputBox(string Prompt, object Title = null, object Default = null, object Left = null, object Top = null, object HelpFile = null, object HelpContextID = null, object Type = null);
-		Range Intersect(Range Arg1, Range Arg2, object Arg3 = null, object Arg4 = null, object Arg5 = null, object Arg6 = null, object Arg7 = null, object Arg8 = null, object Arg9 = null, object Arg10 = null,
-			object Arg11 = null, object Arg12 = null, object Arg13 = null, object Arg14 = null, object Arg15 = null, object Arg16 = null, object Arg17 = null, object Arg18 = null, object Arg19 = null, object Arg20 = null,
-			object Arg21 = null, object Arg22 = null, object Arg23 = null, object Arg24 = null, object Arg25 = null, object Arg26 = null, object Arg27 = null, object Arg28 = null, object Arg29 = null, object Arg30 = null);
+		Range Intersect(Range Arg1, Range Arg2);
 		Range Union(Range Arg1, Range Arg2, object Arg3 = null, object Arg4 = null, object Arg5 = null, object Arg6 = null, object Arg7 = null, object Arg8 = null, object Arg9 = null, object Arg10 = null,
 			object Arg11 = null, object Arg12 = null, object Arg13 = null, object Arg14 = null, object Arg15 = null, object Arg16 = null, object Arg17 = null, object Arg18 = null, object Arg19 = null, object Arg20 = null,
 			object Arg21 = null, object Arg22 = null, object Arg23 = null, object Arg24 = null, object Arg25 = null, object Arg26 = null, object Arg27 = null, object Arg28 = null, object Arg29 = null, object Arg30 = null);
@@ -66,14 +52,8 @@ namespace Microsoft.Office.Interop.Excel {
 		event AppEvents_WorkbookActivateEventHandler WorkbookActivate;
 		event AppEvents_WorkbookDeactivateEventHandler WorkbookDeactivate;
 		event AppEvents_SheetActivateEventHandler SheetActivate;
-		event AppEvents_SheetDeactivateEventHandler SheetDeactivate;
 		event AppEvents_SheetSelectionChangeEventHandler SheetSelectionChange;
 		event AppEvents_WindowActivateEventHandler WindowActivate;
-		event AppEvents_WindowDeactivateEventHandler WindowDeactivate;
-		event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
-		event AppEvents_SheetChangeEventHandler SheetChange;
-		event AppEvents_NewWorkbookEventHandler NewWorkbook;
-		event AppEvents_WorkbookOpenEventHandler WorkbookOpen;
 	}
 
 	public class ApplicationClass : Application {
@@ -108,41 +88,21 @@ namespace Microsoft.Office.Interop.Excel {
 		public event AppEvents_WorkbookActivateEventHandler WorkbookActivate;
 		public event AppEvents_WorkbookDeactivateEventHandler WorkbookDeactivate;
 		public event AppEvents_SheetActivateEventHandler SheetActivate;
-		public event AppEvents_SheetDeactivateEventHandler SheetDeactivate;
 		public event AppEvents_SheetSelectionChangeEventHandler SheetSelectionChange;
 		public event AppEvents_WindowActivateEventHandler WindowActivate;
-		public event AppEvents_WindowDeactivateEventHandler WindowDeactivate;
-		public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
-		public event AppEvents_SheetChangeEventHandler SheetChange;
-		public event AppEvents_NewWorkbookEventHandler NewWorkbook;
-		public event AppEvents_WorkbookOpenEventHandler WorkbookOpen;
-
-		internal void OnWorkbookOpen(WorkbookClass book) {
-			if (EnableEvents && WorkbookOpen != null) WorkbookOpen(book);
-		}
-
-		internal void OnNewWorkbook(WorkbookClass book) {
-			if (EnableEvents && NewWorkbook != null) NewWorkbook(book);
-		}
-
-		internal void OnSheetChange(WorksheetClass sheet, Range target) {
-			if (EnableEvents && SheetChange != null) SheetChange(sheet, target);
-		}
 
 		internal void OnSelectionChange(WorksheetClass sheet, Range target) {
 			if (EnableEvents && SheetSelectionChange != null) SheetSelectionChange(sheet, target);
 		}
 
-		/// <summary>Makes a workbook the active one: the old window and workbook deactivate, then the
-		/// new workbook and window activate.</summary>
+		/// <summary>Makes a workbook the active one: the old workbook deactivates, then the new
+		/// workbook and window activate.</summary>
 		internal void ActivateWorkbook(WorkbookClass book) {
 			if (activeBook == book)
 				return;
 			WorkbookClass old = activeBook;
-			if (old != null && EnableEvents) {
-				if (WindowDeactivate != null) WindowDeactivate(old, old.Window);
-				if (WorkbookDeactivate != null) WorkbookDeactivate(old);
-			}
+			if (old != null && EnableEvents && WorkbookDeactivate != null)
+				WorkbookDeactivate(old);
 			activeBook = book;
 			if (EnableEvents) {
 				if (WorkbookActivate != null) WorkbookActivate(book);
@@ -165,10 +125,8 @@ namespace Microsoft.Office.Interop.Excel {
 					s.X.TabSelected = s == sheet;
 			}
 			book.ActiveSheetObject = sheet;
-			if (EnableEvents) {
-				if (old != null && SheetDeactivate != null) SheetDeactivate(old);
-				if (SheetActivate != null) SheetActivate(sheet);
-			}
+			if (EnableEvents && SheetActivate != null)
+				SheetActivate(sheet);
 		}
 
 		internal void CheckActiveSheet(WorksheetClass sheet, string message) {
@@ -176,13 +134,8 @@ namespace Microsoft.Office.Interop.Excel {
 				throw new COMException(message, unchecked((int)0x800A03EC));
 		}
 
-		/// <summary>Closes a workbook: WorkbookBeforeClose may cancel; the next open workbook becomes active.</summary>
+		/// <summary>Closes a workbook; the next open workbook becomes active.</summary>
 		internal void CloseWorkbook(WorkbookClass book, bool saveChanges, string filename) {
-			bool cancel = false;
-			if (EnableEvents && WorkbookBeforeClose != null)
-				WorkbookBeforeClose(book, ref cancel);
-			if (cancel)
-				return;
 			if (saveChanges) {
 				if (filename != null) book.SaveAs(filename); else book.Save();
 			}
@@ -190,10 +143,8 @@ namespace Microsoft.Office.Interop.Excel {
 				cutCopyRange = null;
 			workbooks.List.Remove(book);
 			if (activeBook == book) {
-				if (EnableEvents) {
-					if (WindowDeactivate != null) WindowDeactivate(book, book.Window);
-					if (WorkbookDeactivate != null) WorkbookDeactivate(book);
-				}
+				if (EnableEvents && WorkbookDeactivate != null)
+					WorkbookDeactivate(book);
 				activeBook = null;
 				if (workbooks.List.Count > 0)
 					ActivateWorkbook(workbooks.List[workbooks.List.Count - 1]);
@@ -236,14 +187,13 @@ namespace Microsoft.Office.Interop.Excel {
 			if (reference.Book != null)
 				book = (WorkbookClass)workbooks[reference.Book];
 			if (reference.Sheet != null)
-				sheet = (WorksheetClass)book.Sheets[reference.Sheet];
+				sheet = (WorksheetClass)book.Worksheets[reference.Sheet];
 			else if (sheet == null || sheet.Book != book)
 				sheet = book.ActiveSheetObject;
 			return new Range(sheet, reference.Areas);
 		}
 
 		public Application Application { get { return this; } }
-		public string Name { get { return "Microsoft Excel"; } }
 		public string Version { get { return "16.0"; } }
 		public int Hwnd { get { return unchecked((int)MainWindowHandle.ToInt64()); } }
 
@@ -280,54 +230,16 @@ namespace Microsoft.Office.Interop.Excel {
 			get { return commandBars ?? (commandBars = new Microsoft.Office.Core.CommandBars()); }
 		}
 
-		public InternationalAccessor International { get { return new InternationalAccessor(get_International); } }
-
-		/// <summary>Regional settings, from the current culture.</summary>
-		public object get_International(object Index = null) {
-			var culture = CultureInfo.CurrentCulture;
-			switch ((XlApplicationInternational)Convert.ToInt32(Index)) {
-				case XlApplicationInternational.xlCountryCode:
-				case XlApplicationInternational.xlCountrySetting: return 1;
-				case XlApplicationInternational.xlDecimalSeparator: return culture.NumberFormat.NumberDecimalSeparator;
-				case XlApplicationInternational.xlThousandsSeparator: return culture.NumberFormat.NumberGroupSeparator;
-				case XlApplicationInternational.xlListSeparator: return culture.TextInfo.ListSeparator;
-				case XlApplicationInternational.xlUpperCaseRowLetter: return "R";
-				case XlApplicationInternational.xlUpperCaseColumnLetter: return "C";
-				case XlApplicationInternational.xlLeftBracket: return "[";
-				case XlApplicationInternational.xlRightBracket: return "]";
-			}
-			return null;
-		}
-
-		public RangeAccessor Range { get { return new RangeAccessor(get_Range); } }
-
-		/// <summary>Range["[Book1.xlsx]Sheet1!A1"], Range["Sheet2!A1:B2"], Range["A1"] (active sheet).</summary>
-		public Range get_Range(object Cell1, object Cell2 = null) {
-			var range = Cell1 as Range;
-			if (range == null) {
-				ParsedReference parsed = XlAddress.Parse(Convert.ToString(Cell1), XlReferenceStyle.xlA1);
-				if (parsed == null || activeBook == null)
-					throw new COMException("Method 'Range' of object '_Global' failed", unchecked((int)0x800A03EC));
-				range = RangeOf(parsed, null);
-			}
-			return range.Sheet.get_Range(range, Cell2);
-		}
-
-		/// <summary>Converts a reference (with or without book and sheet) between A1 and R1C1; R1C1
-		/// relative parts count from RelativeTo. ToAbsolute: 1 absolute (default), 2 absolute row,
-		/// 3 absolute column, 4 relative.</summary>
-		public object ConvertFormula(object Formula, XlReferenceStyle FromReferenceStyle, object ToReferenceStyle = null, object ToAbsolute = null, object RelativeTo = null) {
+		/// <summary>Converts a reference (with or without book and sheet) between A1 and R1C1, as an
+		/// absolute reference.</summary>
+		public object ConvertFormula(object Formula, XlReferenceStyle FromReferenceStyle, object ToReferenceStyle = null) {
 			string text = Convert.ToString(Formula);
-			var basis = RelativeTo as Range;
-			int baseRow = basis != null ? basis.Row : 1, baseCol = basis != null ? basis.Column : 1;
-			ParsedReference parsed = XlAddress.Parse(text, FromReferenceStyle, baseRow, baseCol);
+			ParsedReference parsed = XlAddress.Parse(text, FromReferenceStyle);
 			if (parsed == null)
 				throw new COMException("Method 'ConvertFormula' of object '_Application' failed", unchecked((int)0x800A03EC));
 			XlReferenceStyle to = XlValues.IsMissing(ToReferenceStyle) ? FromReferenceStyle : (XlReferenceStyle)Convert.ToInt32(ToReferenceStyle);
-			int kind = XlValues.IsMissing(ToAbsolute) ? 1 : Convert.ToInt32(ToAbsolute);
-			bool rowAbs = kind == 1 || kind == 2, colAbs = kind == 1 || kind == 3;
 			string refs = XlAddress.Join(parsed.Areas.Select(a => to == XlReferenceStyle.xlR1C1
-				? XlAddress.FormatR1C1(a, rowAbs, colAbs, baseRow, baseCol) : XlAddress.FormatA1(a, rowAbs, colAbs)));
+				? XlAddress.FormatR1C1(a, true, true, 1, 1) : XlAddress.FormatA1(a, true, true)));
 			string prefix = parsed.Sheet != null ? XlAddress.ExternalPrefix(parsed.Book, parsed.Sheet) : string.Empty;
 			return (text.TrimStart().StartsWith("=") ? "=" : string.Empty) + prefix + refs;
 		}
@@ -392,17 +304,11 @@ namespace Microsoft.Office.Interop.Excel {
 				throw new COMException("Method '" + method + "' of object '_Application' failed", unchecked((int)0x800A03EC));
 		}
 
-		/// <summary>The cells common to all ranges, or null; ranges must be on one sheet.</summary>
-		public Range Intersect(Range Arg1, Range Arg2, object Arg3 = null, object Arg4 = null, object Arg5 = null, object Arg6 = null, object Arg7 = null, object Arg8 = null, object Arg9 = null, object Arg10 = null,
-			object Arg11 = null, object Arg12 = null, object Arg13 = null, object Arg14 = null, object Arg15 = null, object Arg16 = null, object Arg17 = null, object Arg18 = null, object Arg19 = null, object Arg20 = null,
-			object Arg21 = null, object Arg22 = null, object Arg23 = null, object Arg24 = null, object Arg25 = null, object Arg26 = null, object Arg27 = null, object Arg28 = null, object Arg29 = null, object Arg30 = null) {
-			var ranges = Ranges(Arg1, Arg2, new[] { Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15, Arg16, Arg17, Arg18, Arg19, Arg20,
-				Arg21, Arg22, Arg23, Arg24, Arg25, Arg26, Arg27, Arg28, Arg29, Arg30 }).ToList();
-			SameSheet(ranges, "Intersect");
-			List<Rect> areas = ranges[0].AreaList;
-			foreach (Range r in ranges.Skip(1))
-				areas = areas.SelectMany(a => r.AreaList.Select(b => a.Intersect(b))).Where(x => x != null).ToList();
-			return areas.Count == 0 ? null : new Range(ranges[0].Sheet, areas);
+		/// <summary>The cells common to both ranges, or null; the ranges must be on one sheet.</summary>
+		public Range Intersect(Range Arg1, Range Arg2) {
+			SameSheet(new List<Range> { Arg1, Arg2 }, "Intersect");
+			List<Rect> areas = Arg1.AreaList.SelectMany(a => Arg2.AreaList.Select(b => a.Intersect(b))).Where(x => x != null).ToList();
+			return areas.Count == 0 ? null : new Range(Arg1.Sheet, areas);
 		}
 
 		/// <summary>All the blocks of the ranges, which must be on one sheet.</summary>
@@ -414,17 +320,6 @@ namespace Microsoft.Office.Interop.Excel {
 			SameSheet(ranges, "Union");
 			return new Range(ranges[0].Sheet, ranges.SelectMany(r => r.AreaList));
 		}
-	}
-
-	/// <summary>Gives Application.International[index].</summary>
-	public sealed class InternationalAccessor {
-		readonly Func<object, object> get;
-
-		internal InternationalAccessor(Func<object, object> get) {
-			this.get = get;
-		}
-
-		public object this[object Index] { get { return get(Index); } }
 	}
 
 	/// <summary>Stand-in for Excel's WorksheetFunction (the functions the add-in calls).</summary>

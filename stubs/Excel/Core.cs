@@ -24,8 +24,6 @@ namespace Microsoft.Office.Core {
 			bars.Remove(bar);
 		}
 
-		public int Count { get { return bars.Count; } }
-
 		public CommandBar this[object Index] {
 			get {
 				var name = Index as string;
@@ -131,9 +129,7 @@ namespace Microsoft.Office.Core {
 	}
 
 	public enum MsoAppLanguageID {
-		msoLanguageIDInstall = 1,
 		msoLanguageIDUI = 2,
-		msoLanguageIDHelp = 3,
 	}
 
 	/// <summary>Stand-in for Office's LanguageSettings: the languages are the current UI culture's

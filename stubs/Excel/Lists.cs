@@ -45,7 +45,6 @@ namespace Microsoft.Office.Interop.Excel {
 		}
 
 		public string Name { get { return X.Name; } }
-		public object Parent { get { return Sheet; } }
 		public Range Range { get { return Sheet.RangeOf(X); } }
 
 		public bool ShowHeaders {

@@ -63,7 +63,6 @@ namespace Microsoft.Office.Interop.Excel {
 		}
 
 		#region Navigation
-		public Application Application { get { return Sheet.Book.App; } }
 		public Worksheet Worksheet { get { return Sheet; } }
 		public object Parent { get { return Sheet; } }
 		public int Row { get { return First.R1; } }
@@ -135,12 +134,6 @@ namespace Microsoft.Office.Interop.Excel {
 			if (rows < 1 || cols < 1)
 				throw new COMException("Application-defined or object-defined error", unchecked((int)0x800A03EC));
 			return new Range(Sheet, a.R1, a.C1, a.R1 + rows - 1, a.C1 + cols - 1);
-		}
-
-		/// <summary>Range.Range["A1:B2"]: an address taken relative to this range's top-left cell.</summary>
-		public Range get_Range(object Cell1, object Cell2 = null) {
-			Range inSheet = Sheet.get_Range(Cell1, Cell2);
-			return Cell1 is Range ? inSheet : inSheet.get_Offset(First.R1 - 1, First.C1 - 1);
 		}
 
 		public Range MergeArea {
@@ -309,7 +302,7 @@ namespace Microsoft.Office.Interop.Excel {
 					}
 				}
 			}
-			Sheet.RaiseChange(this);
+			Sheet.Book.Changed();
 		}
 
 		public object Text {
@@ -329,38 +322,8 @@ namespace Microsoft.Office.Interop.Excel {
 			}
 		}
 
-		public object Formula {
-			get { return Read(a => ReadFormulas(a, false)); }
-			set { SetValues(value, false); }
-		}
-
 		public object FormulaR1C1 {
-			get { return Read(a => ReadFormulas(a, true)); }
 			set { SetValues(value, true); }
-		}
-
-		object ReadFormulas(Rect a, bool r1c1) {
-			Func<IXLCell, string> text = cell => cell.HasFormula ? "=" + (r1c1 ? cell.FormulaR1C1 : cell.FormulaA1) : XlValues.AsText(cell.Value);
-			if (a.Rows == 1 && a.Columns == 1)
-				return text(X.Cell(a.R1, a.C1));
-			object[,] values = NewArray(a);
-			for (int r = a.R1; r <= a.R2; r++)
-				for (int c = a.C1; c <= a.C2; c++)
-					values[r - a.R1 + 1, c - a.C1 + 1] = string.Empty;
-			foreach (IXLCell cell in XRange(a).CellsUsed(XLCellsUsedOptions.Contents))
-				values[cell.Address.RowNumber - a.R1 + 1, cell.Address.ColumnNumber - a.C1 + 1] = text(cell);
-			return values;
-		}
-
-		public object HasFormula {
-			get {
-				bool any = false, all = true;
-				foreach (Rect a in AreaList)
-					foreach (IXLCell cell in XRange(a).Cells()) {
-						if (cell.HasFormula) any = true; else all = false;
-					}
-				return any == all ? (object)any : DBNull.Value;
-			}
 		}
 
 		public object NumberFormat {
@@ -427,34 +390,11 @@ namespace Microsoft.Office.Interop.Excel {
 
 		public Interior Interior { get { return new Interior(this); } }
 
+		/// <summary>Centres the cells (xlHAlignCenter); any other value gives the general alignment.</summary>
 		public object HorizontalAlignment {
-			get { return Uniform(s => (object)(int)ToXl(s.Alignment.Horizontal)); }
-			set { Styles(s => s.Alignment.Horizontal = FromXl((XlHAlign)ToInt(value))); }
-		}
-
-		static XlHAlign ToXl(XLAlignmentHorizontalValues v) {
-			switch (v) {
-				case XLAlignmentHorizontalValues.Left: return XlHAlign.xlHAlignLeft;
-				case XLAlignmentHorizontalValues.Center: return XlHAlign.xlHAlignCenter;
-				case XLAlignmentHorizontalValues.Right: return XlHAlign.xlHAlignRight;
-				case XLAlignmentHorizontalValues.Fill: return XlHAlign.xlHAlignFill;
-				case XLAlignmentHorizontalValues.Justify: return XlHAlign.xlHAlignJustify;
-				case XLAlignmentHorizontalValues.CenterContinuous: return XlHAlign.xlHAlignCenterAcrossSelection;
-				case XLAlignmentHorizontalValues.Distributed: return XlHAlign.xlHAlignDistributed;
-				default: return XlHAlign.xlHAlignGeneral;
-			}
-		}
-
-		static XLAlignmentHorizontalValues FromXl(XlHAlign v) {
-			switch (v) {
-				case XlHAlign.xlHAlignLeft: return XLAlignmentHorizontalValues.Left;
-				case XlHAlign.xlHAlignCenter: return XLAlignmentHorizontalValues.Center;
-				case XlHAlign.xlHAlignRight: return XLAlignmentHorizontalValues.Right;
-				case XlHAlign.xlHAlignFill: return XLAlignmentHorizontalValues.Fill;
-				case XlHAlign.xlHAlignJustify: return XLAlignmentHorizontalValues.Justify;
-				case XlHAlign.xlHAlignCenterAcrossSelection: return XLAlignmentHorizontalValues.CenterContinuous;
-				case XlHAlign.xlHAlignDistributed: return XLAlignmentHorizontalValues.Distributed;
-				default: return XLAlignmentHorizontalValues.General;
+			set {
+				bool center = ToInt(value) == (int)XlHAlign.xlHAlignCenter;
+				Styles(s => s.Alignment.Horizontal = center ? XLAlignmentHorizontalValues.Center : XLAlignmentHorizontalValues.General);
 			}
 		}
 
@@ -575,7 +515,7 @@ namespace Microsoft.Office.Interop.Excel {
 					Sheet.ShiftColumns(a.C1, -a.Columns, 1, Rect.MaxRows);
 				}
 				else {
-					bool up = XlValues.IsMissing(Shift) ? a.Columns >= a.Rows : ToInt(Shift) == (int)XlDeleteShiftDirection.xlShiftUp;
+					bool up = XlValues.IsMissing(Shift) ? a.Columns >= a.Rows : ToInt(Shift) != (int)XlDeleteShiftDirection.xlShiftToLeft;
 					if (up) {
 						XRange(a).Delete(XLShiftDeletedCells.ShiftCellsUp);
 						Sheet.ShiftRows(a.R1, -a.Rows, a.C1, a.C2);
@@ -599,27 +539,24 @@ namespace Microsoft.Office.Interop.Excel {
 				else
 					XRange(a).Clear();
 			}
-			Sheet.RaiseChange(this);
+			Sheet.Book.Changed();
 			return true;
 		}
 
 		public object ClearContents() {
 			foreach (Rect a in AreaList)
 				XRange(a).Clear(XLClearOptions.Contents);
-			Sheet.RaiseChange(this);
+			Sheet.Book.Changed();
 			return true;
 		}
 
-		/// <summary>Copies everything to Destination, or puts the range on Excel's clipboard for PasteSpecial.</summary>
+		/// <summary>Puts the range on Excel's clipboard for PasteSpecial (no caller gives a Destination).</summary>
 		public object Copy(object Destination = null) {
-			if (XlValues.IsMissing(Destination))
-				Sheet.Book.App.CutCopyRange = this;
-			else
-				Paste(this, (Range)Destination, XlPasteType.xlPasteAll);
+			Sheet.Book.App.CutCopyRange = this;
 			return true;
 		}
 
-		public object PasteSpecial(XlPasteType Paste = XlPasteType.xlPasteAll, XlPasteSpecialOperation Operation = XlPasteSpecialOperation.xlPasteSpecialOperationNone, object SkipBlanks = null, object Transpose = null) {
+		public object PasteSpecial(XlPasteType Paste, XlPasteSpecialOperation Operation = XlPasteSpecialOperation.xlPasteSpecialOperationNone, object SkipBlanks = null, object Transpose = null) {
 			Range source = Sheet.Book.App.CutCopyRange;
 			if (source == null)
 				throw new COMException("PasteSpecial method of Range class failed", unchecked((int)0x800A03EC));
@@ -668,30 +605,23 @@ namespace Microsoft.Office.Interop.Excel {
 							case XlPasteType.xlPasteFormats:
 								cell.Style = styles[sr, sc];
 								break;
-							case XlPasteType.xlPasteFormulas:
-								if (formulas[sr, sc] != null) cell.FormulaR1C1 = formulas[sr, sc]; else XlValues.Put(cell, values[sr, sc]);
-								break;
-							default:
-								if (formulas[sr, sc] != null) cell.FormulaR1C1 = formulas[sr, sc]; else XlValues.Put(cell, values[sr, sc]);
-								cell.Style = styles[sr, sc];
-								break;
 						}
 					}
 			}
-			destination.Sheet.RaiseChange(destination);
+			destination.Sheet.Book.Changed();
 		}
 
 		/// <summary>Fills Destination (which starts with this range) down or across from this range:
 		/// a series continues numbers (step 1 from one number, else the first step) and text ending in
 		/// a number; a copy repeats the cells. Formulas are copied relative.</summary>
-		public object AutoFill(Range Destination, XlAutoFillType Type = XlAutoFillType.xlFillDefault) {
+		public object AutoFill(Range Destination, XlAutoFillType Type) {
 			Rect s = First, d = Destination.First;
 			bool down = d.Rows > s.Rows;
 			int n = down ? s.Rows : s.Columns, total = down ? d.Rows : d.Columns, lines = down ? s.Columns : s.Rows;
 			for (int line = 0; line < lines; line++) {
 				Func<int, IXLCell> at = k => down ? X.Cell(d.R1 + k, s.C1 + line) : X.Cell(s.R1 + line, d.C1 + k);
 				IXLCell first = at(0);
-				bool series = Type == XlAutoFillType.xlFillSeries || (Type == XlAutoFillType.xlFillDefault && n > 1);
+				bool series = Type == XlAutoFillType.xlFillSeries;
 				double step = 1;
 				if (n > 1 && at(0).Value.IsNumber && at(1).Value.IsNumber)
 					step = at(1).Value.GetNumber() - at(0).Value.GetNumber();
@@ -710,7 +640,7 @@ namespace Microsoft.Office.Interop.Excel {
 					cell.Style = src.Style;
 				}
 			}
-			Sheet.RaiseChange(Destination);
+			Sheet.Book.Changed();
 			return true;
 		}
 
@@ -729,12 +659,11 @@ namespace Microsoft.Office.Interop.Excel {
 		public object Sort(object Key1 = null, XlSortOrder Order1 = XlSortOrder.xlAscending, object Key2 = null, object Type = null,
 			XlSortOrder Order2 = XlSortOrder.xlAscending, object Key3 = null, XlSortOrder Order3 = XlSortOrder.xlAscending,
 			XlYesNoGuess Header = XlYesNoGuess.xlNo, object OrderCustom = null, object MatchCase = null,
-			XlSortOrientation Orientation = XlSortOrientation.xlSortRows, XlSortMethod SortMethod = XlSortMethod.xlPinYin,
+			XlSortOrientation Orientation = XlSortOrientation.xlSortColumns, XlSortMethod SortMethod = XlSortMethod.xlPinYin,
 			XlSortDataOption DataOption1 = XlSortDataOption.xlSortNormal, XlSortDataOption DataOption2 = XlSortDataOption.xlSortNormal,
 			XlSortDataOption DataOption3 = XlSortDataOption.xlSortNormal) {
 			Rect a = First;
-			int header = Header == XlYesNoGuess.xlYes || (Header == XlYesNoGuess.xlGuess && ListHeaderRows > 0) ? 1 : 0;
-			int top = a.R1 + header;
+			int top = a.R1 + (Header == XlYesNoGuess.xlNo ? 0 : 1);
 			if (a.R2 - top < 1)
 				return true;
 			bool matchCase = !XlValues.IsMissing(MatchCase) && Convert.ToBoolean(MatchCase);
@@ -765,7 +694,7 @@ namespace Microsoft.Office.Interop.Excel {
 					if (formulas[i, c] != null) cell.FormulaR1C1 = formulas[i, c]; else XlValues.Put(cell, values[i, c]);
 					cell.Style = styles[i, c];
 				}
-			Sheet.RaiseChange(this);
+			Sheet.Book.Changed();
 			return true;
 		}
 
@@ -831,54 +760,25 @@ namespace Microsoft.Office.Interop.Excel {
 			Sheet.SetSelection(this);
 			return true;
 		}
-
-		public object Activate() {
-			Sheet.Book.App.CheckActiveSheet(Sheet, "Activate method of Range class failed");
-			Range selection = Sheet.Selection;
-			Rect a = First;
-			if (!selection.AreaList.Any(s => s.Contains(a.R1, a.C1)))
-				Sheet.SetSelection(this);
-			return true;
-		}
 		#endregion
 
 		#region Queries
 		/// <summary>The cells of a given kind, as blocks; throws as Excel does when there are none. For
 		/// a single cell Excel searches the sheet's used range, and so does this.</summary>
 		public Range SpecialCells(XlCellType Type, object Value = null) {
+			if (Type == XlCellType.xlCellTypeVisible)
+				return VisibleCells();
 			int flags = XlValues.IsMissing(Value) ? 23 : ToInt(Value);
-			List<Rect> scope = AreaList;
-			Range used = Sheet.UsedRange;
-			if (Count == 1 && Type != XlCellType.xlCellTypeVisible)
-				scope = used.AreaList;
+			List<Rect> scope = Count == 1 ? Sheet.UsedRange.AreaList : AreaList;
+			bool formulas = Type == XlCellType.xlCellTypeFormulas;
 			var cells = new List<int[]>();
-			switch (Type) {
-				case XlCellType.xlCellTypeLastCell: {
-						Rect u = used.First;
-						return new Range(Sheet, u.R2, u.C2, u.R2, u.C2);
-					}
-				case XlCellType.xlCellTypeVisible:
-					return VisibleCells();
-				case XlCellType.xlCellTypeBlanks:
-					foreach (Rect a in scope) {
-						Rect i = a.Intersect(used.First);
-						if (i == null) continue;
-						foreach (IXLCell cell in XRange(i).Cells(false))
-							if (cell.IsEmpty() && !cell.HasFormula)
-								cells.Add(new[] { cell.Address.RowNumber, cell.Address.ColumnNumber });
-					}
-					break;
-				default:
-					bool formulas = Type == XlCellType.xlCellTypeFormulas;
-					foreach (Rect a in scope)
-						foreach (IXLCell cell in XRange(a).CellsUsed(XLCellsUsedOptions.Contents)) {
-							if (cell.HasFormula != formulas)
-								continue;
-							if ((flags & TypeFlag(cell.Value)) != 0)
-								cells.Add(new[] { cell.Address.RowNumber, cell.Address.ColumnNumber });
-						}
-					break;
-			}
+			foreach (Rect a in scope)
+				foreach (IXLCell cell in XRange(a).CellsUsed(XLCellsUsedOptions.Contents)) {
+					if (cell.HasFormula != formulas)
+						continue;
+					if ((flags & TypeFlag(cell.Value)) != 0)
+						cells.Add(new[] { cell.Address.RowNumber, cell.Address.ColumnNumber });
+				}
 			return Sheet.RangeOfCells(cells);
 		}
 
@@ -948,7 +848,6 @@ namespace Microsoft.Office.Interop.Excel {
 		}
 
 		public string Address { get { return get_Address(); } }
-		public string AddressLocal { get { return get_Address(); } }
 
 		public string get_AddressLocal(object RowAbsolute = null, object ColumnAbsolute = null, XlReferenceStyle ReferenceStyle = XlReferenceStyle.xlA1, object External = null, object RelativeTo = null) {
 			return get_Address(RowAbsolute, ColumnAbsolute, ReferenceStyle, External, RelativeTo);
@@ -1055,7 +954,6 @@ namespace Microsoft.Office.Interop.Excel {
 		}
 
 		public object Pattern {
-			get { return owner.Uniform(s => (object)(int)(s.Fill.PatternType == XLFillPatternValues.None ? XlPattern.xlPatternNone : XlPattern.xlPatternSolid)); }
 			set {
 				bool none = Range.ToInt(value) == (int)XlPattern.xlPatternNone;
 				owner.Styles(s => s.Fill.PatternType = none ? XLFillPatternValues.None : XLFillPatternValues.Solid);

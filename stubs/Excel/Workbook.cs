@@ -12,12 +12,10 @@ namespace Microsoft.Office.Interop.Excel {
 
 	public interface _Workbook {
 		Application Application { get; }
-		object Parent { get; }
 		string Name { get; }
 		string FullName { get; }
 		string Path { get; }
 		Sheets Worksheets { get; }
-		Sheets Sheets { get; }
 		object ActiveSheet { get; }
 		Windows Windows { get; }
 		bool Saved { get; set; }
@@ -25,10 +23,8 @@ namespace Microsoft.Office.Interop.Excel {
 		bool HasVBProject { get; }
 		bool ProtectStructure { get; }
 		bool Final { get; set; }
-		Microsoft.Office.Core.OfficeTheme Theme { get; }
 		void Activate();
 		void Save();
-		void SaveAs(object Filename, object FileFormat = null);
 		void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null);
 	}
 
@@ -89,7 +85,7 @@ namespace Microsoft.Office.Interop.Excel {
 					var other = App.Workbooks.List.FirstOrDefault(b => string.Equals(b.Name, bookName, StringComparison.OrdinalIgnoreCase));
 					if (other == null)
 						return m.Value;
-					return XlAddress.ExternalPrefix(null, Mirror(other, ((WorksheetClass)other.Sheets[sheetName]).X).Name);
+					return XlAddress.ExternalPrefix(null, Mirror(other, ((WorksheetClass)other.Worksheets[sheetName]).X).Name);
 				});
 			return string.Join("\"", parts);
 		}
@@ -137,12 +133,10 @@ namespace Microsoft.Office.Interop.Excel {
 		}
 
 		public Application Application { get { return App; } }
-		public object Parent { get { return App; } }
 		public string Name { get { return path != null ? System.IO.Path.GetFileName(path) : newName; } }
 		public string FullName { get { return path ?? newName; } }
 		public string Path { get { return path != null ? System.IO.Path.GetDirectoryName(path) : string.Empty; } }
 		public Sheets Worksheets { get { return new Sheets(() => SheetList); } }
-		public Sheets Sheets { get { return new Sheets(() => SheetList); } }
 		public object ActiveSheet { get { return ActiveSheetObject; } }
 		public Windows Windows { get { return new Windows(Window); } }
 		public bool Saved { get; set; }
@@ -176,7 +170,7 @@ namespace Microsoft.Office.Interop.Excel {
 			SaveAs(path ?? System.IO.Path.Combine(Environment.CurrentDirectory, newName + ".xlsx"));
 		}
 
-		public void SaveAs(object Filename, object FileFormat = null) {
+		public void SaveAs(object Filename) {
 			string target = System.IO.Path.GetFullPath(Convert.ToString(Filename));
 			foreach (IXLWorksheet mirror in mirrors.Values)
 				mirror.Delete();
@@ -221,15 +215,12 @@ namespace Microsoft.Office.Interop.Excel {
 		}
 
 		/// <summary>Opens an .xlsx file (or returns it when already open) and activates it.</summary>
-		public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null, object Password = null,
-			object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null, object Delimiter = null,
-			object Editable = null, object Notify = null, object Converter = null, object AddToMru = null, object Local = null, object CorruptLoad = null) {
+		public Workbook Open(string Filename) {
 			string full = System.IO.Path.GetFullPath(Filename);
 			var book = List.FirstOrDefault(b => string.Equals(b.FullName, full, StringComparison.OrdinalIgnoreCase));
 			if (book == null) {
 				book = new WorkbookClass(app, new XLWorkbook(full), full, null);
 				List.Add(book);
-				app.OnWorkbookOpen(book);
 			}
 			app.ActivateWorkbook(book);
 			return book;
@@ -245,7 +236,6 @@ namespace Microsoft.Office.Interop.Excel {
 		internal WorkbookClass Adopt(XLWorkbook x) {
 			var book = new WorkbookClass(app, x, null, "Book" + (++created));
 			List.Add(book);
-			app.OnNewWorkbook(book);
 			app.ActivateWorkbook(book);
 			return book;
 		}
@@ -262,14 +252,12 @@ namespace Microsoft.Office.Interop.Excel {
 		internal Window(WorkbookClass book) {
 			this.book = book;
 			Visible = true;
-			WindowState = XlWindowState.xlMaximized;
+			WindowState = XlWindowState.xlNormal;
 		}
 
 		public bool Visible { get; set; }
 		public XlWindowState WindowState { get; set; }
-		public string Caption { get { return book.Name; } }
 		public int Hwnd { get { return book.App.Hwnd; } }
-		public object ActiveSheet { get { return book.ActiveSheetObject; } }
 
 		/// <summary>The selected (grouped) sheets, the active one always among them.</summary>
 		public Sheets SelectedSheets {

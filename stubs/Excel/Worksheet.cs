@@ -37,7 +37,6 @@ namespace Microsoft.Office.Interop.Excel {
 		void Select(object Replace = null);
 		void Delete();
 		void Copy(object Before = null, object After = null);
-		object Evaluate(object Name);
 	}
 
 	public interface Worksheet : _Worksheet {
@@ -171,11 +170,6 @@ namespace Microsoft.Office.Interop.Excel {
 					return lo;
 				}
 			return null;
-		}
-
-		internal void RaiseChange(Range target) {
-			Book.Changed();
-			Book.App.OnSheetChange(this, target);
 		}
 
 		/// <summary>The range last selected on this sheet; the file's selection or A1 at first.</summary>

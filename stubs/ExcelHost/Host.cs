@@ -34,13 +34,8 @@ namespace ExcelHost
 			return modules[0];
 		}
 
-		public static ADXAddinModule Load(string assemblyPath, Excel.Application app, string workbookPath, string progId = null)
-		{
-			return Load(FindModuleType(assemblyPath, progId), app, workbookPath);
-		}
-
 		/// <summary>Excel starts with a workbook: the module is created and started
-		/// (AddinInitialize, AddinStartupComplete), then the workbook opens, so that WorkbookOpen,
+		/// (AddinInitialize, AddinStartupComplete), then the workbook opens, so that
 		/// WorkbookActivate and WindowActivate reach the module.</summary>
 		public static ADXAddinModule Load(Type moduleType, Excel.Application app, string workbookPath)
 		{
@@ -57,7 +52,7 @@ namespace ExcelHost
 			return module;
 		}
 
-		/// <summary>Excel closes: AddinBeginShutdown, AddinFinalize, then the workbooks opened from
+		/// <summary>Excel closes: AddinFinalize, then the workbooks opened from
 		/// a file are saved.</summary>
 		public static void Close(ADXAddinModule module, Excel.Application app)
 		{

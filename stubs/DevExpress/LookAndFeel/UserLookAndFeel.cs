@@ -61,10 +61,6 @@ namespace DevExpress.LookAndFeel
     /// <summary>Component whose LookAndFeel is the application-wide UserLookAndFeel.Default.</summary>
     public class DefaultLookAndFeel : Component
     {
-        public DefaultLookAndFeel()
-        {
-        }
-
         public DefaultLookAndFeel(IContainer container)
         {
             container.Add(this);

@@ -9,11 +9,11 @@ using DevExpress.Utils.Drawing;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { True, False }
 
-    public enum HorzAlignment { Default, Near, Center, Far }
+    public enum HorzAlignment { Default, Near, Far }
 
-    public enum VertAlignment { Default, Top, Center, Bottom }
+    public enum VertAlignment { Default, Top, Center }
 
     public enum WordWrap { Default, Wrap, NoWrap }
 
@@ -29,15 +29,6 @@ namespace DevExpress.Utils
         public bool UseBackColor { get { return useBackColor; } set { useBackColor = value; owner.OnChanged(); } }
         public bool UseImage { get { return useImage; } set { useImage = value; owner.OnChanged(); } }
         public bool UseTextOptions { get { return useTextOptions; } set { useTextOptions = value; owner.OnChanged(); } }
-
-        internal void Assign(AppearanceOptions source)
-        {
-            useFont = source.useFont;
-            useForeColor = source.useForeColor;
-            useBackColor = source.useBackColor;
-            useImage = source.useImage;
-            useTextOptions = source.useTextOptions;
-        }
     }
 
     public class TextOptions
@@ -67,8 +58,8 @@ namespace DevExpress.Utils
             VertAlignment v = vAlignment == VertAlignment.Default ? defV : vAlignment;
             bool wrap = wordWrap == WordWrap.Default ? defWrap : wordWrap == WordWrap.Wrap;
             TextFormatFlags flags = TextFormatFlags.NoPrefix;
-            flags |= h == HorzAlignment.Center ? TextFormatFlags.HorizontalCenter : h == HorzAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left;
-            flags |= v == VertAlignment.Center ? TextFormatFlags.VerticalCenter : v == VertAlignment.Bottom ? TextFormatFlags.Bottom : TextFormatFlags.Top;
+            flags |= h == HorzAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left;
+            flags |= v == VertAlignment.Center ? TextFormatFlags.VerticalCenter : TextFormatFlags.Top;
             flags |= wrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis;
             return flags;
         }
@@ -132,7 +123,7 @@ namespace DevExpress.Utils
             StringFormat format = new StringFormat();
             format.Alignment = ToStringAlignment(TextOptions.HAlignment == HorzAlignment.Default ? HorzAlignment.Near : TextOptions.HAlignment);
             VertAlignment v = TextOptions.VAlignment == VertAlignment.Default ? VertAlignment.Center : TextOptions.VAlignment;
-            format.LineAlignment = v == VertAlignment.Top ? StringAlignment.Near : v == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
+            format.LineAlignment = v == VertAlignment.Top ? StringAlignment.Near : StringAlignment.Center;
             if (TextOptions.WordWrap != WordWrap.Wrap)
                 format.FormatFlags |= StringFormatFlags.NoWrap;
             format.Trimming = StringTrimming.EllipsisCharacter;
@@ -141,7 +132,7 @@ namespace DevExpress.Utils
 
         private static StringAlignment ToStringAlignment(HorzAlignment h)
         {
-            return h == HorzAlignment.Center ? StringAlignment.Center : h == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
+            return h == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
         }
 
         /// <summary>Fills bounds with BackColor; an empty or transparent colour draws nothing.</summary>

@@ -17,8 +17,6 @@ namespace DevExpress.XtraBars
 
     public class ItemClickEventArgs : EventArgs
     {
-        internal ItemClickEventArgs(BarItem item) { Item = item; }
-        public BarItem Item { get; private set; }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -45,7 +43,7 @@ namespace DevExpress.XtraBars
         public void PerformClick()
         {
             if (ItemClick != null)
-                ItemClick(this, new ItemClickEventArgs(this));
+                ItemClick(this, new ItemClickEventArgs());
         }
 
         private void OnChanged()
@@ -193,20 +191,16 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class Bars : IEnumerable<Bar>
+    public class Bars
     {
         private readonly List<Bar> bars = new List<Bar>();
         public void AddRange(Bar[] items) { bars.AddRange(items); }
-        public IEnumerator<Bar> GetEnumerator() { return bars.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return bars.GetEnumerator(); }
     }
 
-    public class BarItems : IEnumerable<BarItem>
+    public class BarItems
     {
         private readonly List<BarItem> items = new List<BarItem>();
         public void AddRange(BarItem[] values) { items.AddRange(values); }
-        public IEnumerator<BarItem> GetEnumerator() { return items.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return items.GetEnumerator(); }
     }
 
     public class BarDockControls : IEnumerable<BarDockControl>

@@ -195,11 +195,9 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>Form with an Appearance and a look and feel.</summary>
+    /// <summary>Form with an Appearance.</summary>
     public class XtraForm : Form
     {
-        private readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
-
         public XtraForm()
         {
             Appearance = new AppearanceObject();
@@ -207,7 +205,6 @@ namespace DevExpress.XtraEditors
         }
 
         public AppearanceObject Appearance { get; private set; }
-        public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
 
         /// <summary>The form's background picture.</summary>
         public Image BackgroundImageStore

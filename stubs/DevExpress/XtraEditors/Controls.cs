@@ -9,7 +9,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, MiddleCenter, MiddleLeft }
+    public enum ImageLocation { MiddleCenter, MiddleLeft }
 
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
@@ -43,7 +43,7 @@ namespace DevExpress.XtraEditors.Controls
 {
     public enum BorderStyles { Default, NoBorder, Simple }
 
-    public enum ButtonPredefines { Ellipsis, Glyph, Combo }
+    public enum ButtonPredefines { Glyph, Combo }
 
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
@@ -55,10 +55,6 @@ namespace DevExpress.XtraEditors.Controls
         private Image image;
         private string toolTip;
         private int width = -1;
-
-        public EditorButton() : this(ButtonPredefines.Ellipsis)
-        {
-        }
 
         public EditorButton(ButtonPredefines kind)
         {
@@ -135,8 +131,6 @@ namespace DevExpress.XtraEditors.Controls
 
     public class ButtonPressedEventArgs : EventArgs
     {
-        internal ButtonPressedEventArgs(EditorButton button) { Button = button; }
-        public EditorButton Button { get; private set; }
     }
 
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);

@@ -3,7 +3,6 @@
 // CreateEditor builds the editor a tree list puts over a cell, and the editors listen to
 // PropertiesChanged to pick up new captions, buttons and items.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -156,13 +155,10 @@ namespace DevExpress.XtraEditors.Repository
     }
 
     /// <summary>The editors a tree list owns (its RepositoryItems).</summary>
-    public class RepositoryItemCollection : IEnumerable<RepositoryItem>
+    public class RepositoryItemCollection
     {
         private readonly List<RepositoryItem> items = new List<RepositoryItem>();
 
         public void AddRange(RepositoryItem[] values) { items.AddRange(values); }
-
-        public IEnumerator<RepositoryItem> GetEnumerator() { return items.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return items.GetEnumerator(); }
     }
 }

@@ -14,10 +14,6 @@ namespace DevExpress.XtraEditors
     {
         private readonly TextBox textBox;
 
-        public TextEdit() : this(new RepositoryItemTextEdit())
-        {
-        }
-
         protected internal TextEdit(RepositoryItemTextEdit properties) : base(properties)
         {
             BackColor = SystemColors.Window;
@@ -118,7 +114,7 @@ namespace DevExpress.XtraEditors
                 if (eb.Visible && eb.Enabled && eb.Shortcut != null && eb.Shortcut.Key != Keys.None && eb.Shortcut.Key == e.KeyData)
                 {
                     e.Handled = true;
-                    OnClickButton(new ButtonPressedEventArgs(eb));
+                    OnClickButton(new ButtonPressedEventArgs());
                     return;
                 }
             }
@@ -177,8 +173,7 @@ namespace DevExpress.XtraEditors
                 b.Width = eb.Width > 0 ? eb.Width : (b.Image != null ? b.Image.Width + 6 : 18);
                 if (!string.IsNullOrEmpty(eb.ToolTip))
                     toolTip.SetToolTip(b, eb.ToolTip);
-                EditorButton target = eb;
-                b.Click += (s, e) => OnClickButton(new ButtonPressedEventArgs(target));
+                b.Click += (s, e) => OnClickButton(new ButtonPressedEventArgs());
                 buttons.Add(b);
                 Controls.Add(b);
             }

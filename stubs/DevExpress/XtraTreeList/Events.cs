@@ -22,10 +22,8 @@ namespace DevExpress.XtraTreeList
     {
         public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node)
         {
-            OldNode = oldNode;
             Node = node;
         }
-        public TreeListNode OldNode { get; private set; }
         public TreeListNode Node { get; private set; }
     }
 
@@ -128,21 +126,17 @@ namespace DevExpress.XtraTreeList
     public delegate void CustomDrawColumnHeaderEventHandler(object sender, CustomDrawColumnHeaderEventArgs e);
 
     /// <summary>Raised while rows are sorted: Result (preset by the default comparison) orders the two
-    /// nodes, negative puts Node1 first.</summary>
+    /// nodes, negative puts the node of NodeValue1 first.</summary>
     public class CompareNodeValuesEventArgs : EventArgs
     {
-        internal CompareNodeValuesEventArgs(TreeListColumn column, TreeListNode node1, TreeListNode node2, object value1, object value2, int result)
+        internal CompareNodeValuesEventArgs(TreeListColumn column, object value1, object value2, int result)
         {
             Column = column;
-            Node1 = node1;
-            Node2 = node2;
             NodeValue1 = value1;
             NodeValue2 = value2;
             Result = result;
         }
         public TreeListColumn Column { get; private set; }
-        public TreeListNode Node1 { get; private set; }
-        public TreeListNode Node2 { get; private set; }
         public object NodeValue1 { get; private set; }
         public object NodeValue2 { get; private set; }
         public int Result { get; set; }
@@ -225,7 +219,6 @@ namespace DevExpress.XtraTreeList
             ShowHorzLines = true;
             ShowButtons = true;
             ShowRoot = true;
-            AutoWidth = true;
         }
         public bool ShowColumns { get; set; }
         public bool ShowIndicator { get; set; }
@@ -237,8 +230,6 @@ namespace DevExpress.XtraTreeList
         public bool ShowCheckBoxes { get; set; }
         public bool ShowFocusedFrame { get; set; }
         public bool EnableAppearanceEvenRow { get; set; }
-        /// <summary>Columns are stretched to the tree's width; FixedWidth columns keep theirs.</summary>
-        public bool AutoWidth { get; set; }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
     }
 

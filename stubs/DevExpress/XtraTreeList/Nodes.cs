@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraTreeList.Nodes: a node holds one value per column (by the column's
 // index in TreeList.Columns), a Tag, child nodes, image indexes and its expanded and visible state;
-// SetValue raises the tree's CellValueChanged.
+// SetValue re-sorts and repaints the tree.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -139,14 +139,14 @@ namespace DevExpress.XtraTreeList.Nodes
             return index >= 0 && index < values.Count ? values[index] : null;
         }
 
-        /// <summary>Stores a cell value and raises the tree's CellValueChanged.</summary>
+        /// <summary>Stores a cell value (the tree re-sorts and repaints).</summary>
         public void SetValue(object columnID, object value)
         {
             int index = treeList.GetColumnIndex(columnID);
             if (index < 0)
                 return;
             SetValueCore(index, value);
-            treeList.RaiseCellValueChanged(this, treeList.Columns[index], value);
+            treeList.OnCellValueChanged(treeList.Columns[index]);
         }
 
         internal void SetValueCore(int index, object value)

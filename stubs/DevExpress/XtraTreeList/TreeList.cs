@@ -4,7 +4,7 @@
 // keeps the focused node and column (FocusedNodeChanged), sorts rows by a sorted column
 // (CompareNodeValues), filters them on request (FilterNode), toggles check-box cells on a click and
 // opens the cell's editor over a cell (CellValueChanging while editing, the value is stored when the
-// editor closes, then CellValueChanged and HiddenEditor).
+// editor closes, then HiddenEditor).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,7 +75,6 @@ namespace DevExpress.XtraTreeList
         #region Events
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event CellValueChangedEventHandler CellValueChanging;
-        public event CellValueChangedEventHandler CellValueChanged;
         public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
         public event CustomDrawColumnHeaderEventHandler CustomDrawColumnHeader;
@@ -346,7 +345,7 @@ namespace DevExpress.XtraTreeList
                 result = string.Compare(v1.ToString(), v2.ToString(), StringComparison.CurrentCulture);
             if (CompareNodeValues != null)
             {
-                CompareNodeValuesEventArgs args = new CompareNodeValuesEventArgs(column, a, b, v1, v2, result);
+                CompareNodeValuesEventArgs args = new CompareNodeValuesEventArgs(column, v1, v2, result);
                 CompareNodeValues(this, args);
                 result = args.Result;
             }
@@ -427,13 +426,12 @@ namespace DevExpress.XtraTreeList
             return columnID is int ? (int)columnID : -1;
         }
 
-        internal void RaiseCellValueChanged(TreeListNode node, TreeListColumn column, object value)
+        /// <summary>A stored cell value: re-sorts when its column is sorted and repaints.</summary>
+        internal void OnCellValueChanged(TreeListColumn column)
         {
             if (column.SortOrder != SortOrder.None)
                 OnNodesChanged();
             Invalidate();
-            if (CellValueChanged != null)
-                CellValueChanged(this, new CellValueChangedEventArgs(node, column, value));
         }
 
         /// <summary>The editor of a cell: the column's ColumnEdit unless CustomNodeCellEdit picks another.</summary>
@@ -513,7 +511,7 @@ namespace DevExpress.XtraTreeList
             editor.Focus();
         }
 
-        /// <summary>Stores the edited value in the cell (raising CellValueChanged) and removes the editor.</summary>
+        /// <summary>Stores the edited value in the cell and removes the editor.</summary>
         internal void CloseEditor()
         {
             CloseEditorCore(true);

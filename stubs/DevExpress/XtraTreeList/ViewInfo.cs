@@ -152,7 +152,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
             {
                 TreeListColumn c = shown[i];
                 int w = c.Width;
-                if (TreeList.OptionsView.AutoWidth && !c.OptionsColumn.FixedWidth && flexWidth > 0)
+                if (!c.OptionsColumn.FixedWidth && flexWidth > 0)
                 {
                     w = Math.Max(c.MinWidth, (int)((long)c.Width * remaining / flexWidth));
                     if (IsLastFlexible(shown, i))

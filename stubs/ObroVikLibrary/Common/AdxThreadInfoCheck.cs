@@ -1,22 +1,17 @@
 // Stand-in for the maker's library licence check (ObroVik.AddIns.Common.AdxThreadInfoCheck and
 // DisplayModeParameters). The check always refuses: it shows the product's refusal (the trial
-// form, or the reminder message) and returns false. No setting, date or flag passes it.
-using System.Windows.Forms;
-using ObroVik.AddIns.Templates.Localization;
+// form) and returns false. No setting, date or flag passes it.
 
 namespace ObroVik.AddIns.Common
 {
-    /// <summary>Where the licence dialogs keep their display settings.</summary>
+    /// <summary>Where the licence dialogs would keep their display settings (none are kept here).</summary>
     public class DisplayModeParameters
     {
         public DisplayModeParameters(string registryKey)
         {
-            RegistryKey = registryKey;
         }
 
         public static DisplayModeParameters Instance { get; set; }
-
-        public string RegistryKey { get; private set; }
     }
 
     public class AdxThreadInfoCheck
@@ -24,9 +19,7 @@ namespace ObroVik.AddIns.Common
         public enum DialogueMode
         {
             /// <summary>Shows the trial / buy form.</summary>
-            Form,
-            /// <summary>Shows the reminder message.</summary>
-            Remind
+            Form
         }
 
         /// <summary>A check for a single product or for the whole collection: both refuse.</summary>
@@ -39,10 +32,7 @@ namespace ObroVik.AddIns.Common
         {
             using (AdxThreadInfo info = new AdxThreadInfo(properties))
             {
-                if (mode == DialogueMode.Remind)
-                    Messages.ShowWarning(messages.TrialRemind, properties.ProductName);
-                else
-                    info.ShowTrialForm();
+                info.ShowTrialForm();
                 return Passed(info);
             }
         }

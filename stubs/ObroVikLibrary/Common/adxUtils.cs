@@ -11,10 +11,6 @@ namespace ObroVik.AddIns.Common
 {
     public class adxUtils
     {
-        protected adxUtils()
-        {
-        }
-
         /// <summary>The usual space, in pixels at 96 DPI, kept below a wizard page's tree list.</summary>
         public const int TreeListBottomOffset64 = 64;
 
@@ -50,8 +46,5 @@ namespace ObroVik.AddIns
     /// <summary>The same helpers, reached from every namespace under ObroVik.AddIns.</summary>
     public class adxUtils : ObroVik.AddIns.Common.adxUtils
     {
-        protected adxUtils()
-        {
-        }
     }
 }

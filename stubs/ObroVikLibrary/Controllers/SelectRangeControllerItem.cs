@@ -5,11 +5,6 @@ namespace ObroVik.AddIns.Controllers
 {
     public class SelectRangeControllerItem
     {
-        public SelectRangeControllerItem()
-        {
-            SelectedRange = new RangeWrapper(null);
-        }
-
         public RangeWrapper SelectedRange { get; private set; }
 
         /// <summary>Picks the range at the address, keeping the header rows; null clears it.</summary>

@@ -12,10 +12,6 @@ namespace ObroVik.NativeMethods
 {
     public class WinAPI
     {
-        protected WinAPI()
-        {
-        }
-
         public struct RECT
         {
             public int Left;
@@ -27,7 +23,6 @@ namespace ObroVik.NativeMethods
         /// <summary>Window messages.</summary>
         public enum Messages
         {
-            WM_SETREDRAW = 0x000B
         }
 
         private static readonly Dictionary<string, uint> registeredMessages = new Dictionary<string, uint>();
@@ -243,8 +238,5 @@ namespace ObroVik.AddIns.Common.Windows
     /// <summary>The same functions under the library's other namespace.</summary>
     public class WinAPI : ObroVik.NativeMethods.WinAPI
     {
-        protected WinAPI()
-        {
-        }
     }
 }

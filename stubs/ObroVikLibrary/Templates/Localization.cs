@@ -37,7 +37,6 @@ namespace ObroVik.AddIns.Templates.Localization
         public static string HasNoData { get { return "The selected range contains no data."; } }
         public static string ErrorCopyWorksheetFormat1 { get { return "The backup copy of the worksheet could not be created. Do you want to go on without a backup copy?"; } }
         public static string ActivationCodeRefused { get { return "The activation code is not valid. The product cannot be activated."; } }
-        public static string TrialRemind { get { return "You are using an unregistered copy and the trial period has expired. Please buy a licence."; } }
         public static string NoWorkbook { get { return "Please open a workbook first."; } }
         public static string CellEditMode { get { return "Please finish editing the cell first."; } }
         public static string NotWorksheet { get { return "Please activate a worksheet."; } }

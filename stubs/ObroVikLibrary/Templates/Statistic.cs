@@ -14,15 +14,6 @@ namespace AddIns.Templates.Statistic
     {
         private static readonly Dictionary<string, Statistic> instances = new Dictionary<string, Statistic>();
 
-        private readonly Addin addin;
-        private readonly string feature;
-
-        private Statistic(Addin addin, string feature)
-        {
-            this.addin = addin;
-            this.feature = feature;
-        }
-
         /// <summary>The one record of the product kind and feature.</summary>
         public static Statistic GetInstance(Addin addin, string feature)
         {
@@ -31,7 +22,7 @@ namespace AddIns.Templates.Statistic
             {
                 Statistic statistic;
                 if (!instances.TryGetValue(key, out statistic))
-                    instances.Add(key, statistic = new Statistic(addin, feature));
+                    instances.Add(key, statistic = new Statistic());
                 return statistic;
             }
         }

@@ -6,10 +6,6 @@ namespace ObroVik.AddIns.Common.XL
 {
     public class ExcelAutoSelect
     {
-        protected ExcelAutoSelect()
-        {
-        }
-
         /// <summary>The table around Excel's current selection; null when no cells are selected.</summary>
         public static Excel.Range GetTableRange(Excel._Application app)
         {
@@ -39,8 +35,5 @@ namespace ObroVik.AddIns.XL
     /// <summary>The same detection under the library's other namespace.</summary>
     public class ExcelAutoSelect : ObroVik.AddIns.Common.XL.ExcelAutoSelect
     {
-        protected ExcelAutoSelect()
-        {
-        }
     }
 }

@@ -5,10 +5,6 @@ namespace ObroVik.AddIns.Common.XL
 {
     public class ExcelVersion
     {
-        protected ExcelVersion()
-        {
-        }
-
         public const float Unknown = 0;
         public const float ex2000 = 9;
         public const float ex2002 = 10;
@@ -25,8 +21,5 @@ namespace ObroVik.AddIns.XL
     /// <summary>The same versions under the library's other namespace.</summary>
     public class ExcelVersion : ObroVik.AddIns.Common.XL.ExcelVersion
     {
-        protected ExcelVersion()
-        {
-        }
     }
 }

@@ -10,7 +10,6 @@ namespace ObroVik.AddIns.XL
         [Flags]
         public enum Options
         {
-            None = 0,
             /// <summary>A single cell may be picked (the caller widens it to its table).</summary>
             SingleCell = 1,
             /// <summary>Whole columns may be picked; they are cut down to the sheet's used rows.</summary>

@@ -15,10 +15,6 @@ namespace ObroVik.AddIns.Common.XL
         private static adxExcelApplication application;
         private static Excel._Worksheet lastCopy;
 
-        protected adxExcelUtils()
-        {
-        }
-
         /// <summary>Binds the helpers to the Excel application that loaded the add-in.</summary>
         public static void Initialize(Excel._Application app, ADXAddinModule module = null)
         {
@@ -301,8 +297,5 @@ namespace ObroVik.AddIns.XL
     /// <summary>The same helpers under the library's other namespace.</summary>
     public class adxExcelUtils : ObroVik.AddIns.Common.XL.adxExcelUtils
     {
-        protected adxExcelUtils()
-        {
-        }
     }
 }

@@ -12,10 +12,6 @@ namespace ObroVik.AddIns.Common.XL
 {
     public class adxRangeUtils
     {
-        protected adxRangeUtils()
-        {
-        }
-
         /// <summary>A cell position: row and column numbers.</summary>
         public struct TExcelCellPos
         {
@@ -448,8 +444,5 @@ namespace ObroVik.AddIns.XL
     /// <summary>The same helpers under the library's other namespace.</summary>
     public class adxRangeUtils : ObroVik.AddIns.Common.XL.adxRangeUtils
     {
-        protected adxRangeUtils()
-        {
-        }
     }
 }

@@ -6,10 +6,6 @@ namespace ObroVik.AddIns.Common.XL
 {
     public class adxWorksheetUtils
     {
-        protected adxWorksheetUtils()
-        {
-        }
-
         /// <summary>True when both are the same sheet of the same workbook.</summary>
         public static bool SameWorksheet(Excel._Worksheet sheet1, Excel._Worksheet sheet2)
         {
@@ -98,8 +94,5 @@ namespace ObroVik.AddIns.XL
     /// <summary>The same helpers under the library's other namespace.</summary>
     public class adxWorksheetUtils : ObroVik.AddIns.Common.XL.adxWorksheetUtils
     {
-        protected adxWorksheetUtils()
-        {
-        }
     }
 }
