@@ -15,6 +15,7 @@ using ExcelHost;
 using ObroVik.AddIns.Common;
 using ObroVik.MSO;
 using Xunit;
+using static MergeTables.Tests.Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 using P1 = part001::ObroVik.AddIns.XLMergeTables;
 using L1 = part001::ObroVik.AddIns.XLMergeTables.Localization;
@@ -480,25 +481,6 @@ namespace MergeTables.Tests.Part001
         }
 
         #region Helpers
-        private static void Pump(int ms)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(5);
-            }
-        }
-
-        private static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-        }
-
-        private static object Call(object owner, string method, params object[] args)
-        {
-            return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
-        }
 
         private static void Click(SimpleButton button)
         {

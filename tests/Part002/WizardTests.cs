@@ -15,6 +15,7 @@ using ObroVik.AddIns;
 using ObroVik.AddIns.Common;
 using ObroVik.MSO;
 using Xunit;
+using static MergeTables.Tests.Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 using P2 = part002::ObroVik.AddIns.XLMergeTables;
 using W = part002::ObroVik.AddIns.XLMergeTables.Forms;
@@ -489,26 +490,6 @@ namespace MergeTables.Tests.Part002
                 book.Save();
             }
             return path;
-        }
-
-        private static void Pump(int ms)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(5);
-            }
-        }
-
-        private static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-        }
-
-        private static object Call(object owner, string method, params object[] args)
-        {
-            return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
         }
 
         /// <summary>A click on the edit's "..." button.</summary>
