@@ -420,7 +420,16 @@ namespace ObroVik.AddIns.XLMergeTables
 
         internal void Dispose()
         {
-            DestroyHandle();
+            try
+            {
+                DestroyHandle();
+            }
+            catch (InvalidCastException)
+            {
+                // Mono's window driver cannot destroy a window that belongs to no Control: the
+                // handle is let go instead.
+                ReleaseHandle();
+            }
         }
 
         /// <summary>

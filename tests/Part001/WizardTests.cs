@@ -480,6 +480,50 @@ namespace MergeTables.Tests.Part001
             }
         }
 
+        [Fact]
+        public void FinishInShowWizardMergesAndExcelGoesOnToTheNextMerge()
+        {
+            // An exception that reaches Excel's message loop ends Excel.
+            var unhandled = new List<Exception>();
+            System.Threading.ThreadExceptionEventHandler record = (sender, e) => unhandled.Add(e.Exception);
+            Application.ThreadException += record;
+            try
+            {
+                using (var w = new Wizard(TestWorkbook.MainAndLookup(), "Main", "B3"))
+                {
+                    w.ShowWizard(wizard =>
+                    {
+                        w.Form = wizard;
+                        w.Next();
+                        w.Next();
+                        P1.KeyColumnsTab keys = wizard.GetKeyColumnsTab();
+                        TreeList tree = Get<TreeList>(keys, "trKeyColumns");
+                        TreeListClicks.Click(tree, tree.Nodes[0], Get<TreeListColumn>(keys, "trColumnCheckBox"));
+                        w.Next();
+                        Click(Get<SimpleButton>(wizard.GetUpdateColumnsTab(), "btnAutoSelect"));
+                        w.Next();
+                        w.Next();
+                        w.Next();
+                    });
+                    w.Form = null;
+                    // The merge is written; what Execute posts on completion reports it and lets the
+                    // wizard's dispatcher go, and Excel goes on.
+                    Assert.Equal(1.2, TestWorkbook.Value(w.App, "Main", "C2"));
+                    Pump(1000);
+                    Assert.Equal(new[] { "2 rows of 3 matched.\n1 column updated.\n1 column added.\n1 new row added." }, w.Texts);
+                    Assert.Empty(unhandled);
+
+                    int step = 0;
+                    w.ShowWizard(wizard => step = wizard.ActiveTab.ID);
+                    Assert.Equal(1, step);
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= record;
+            }
+        }
+
         #region Helpers
 
         private static void Click(SimpleButton button)
@@ -569,7 +613,7 @@ namespace MergeTables.Tests.Part001
             }
 
             /// <summary>AddinManager.showWizard, as the licence check would call it; look runs on the
-            /// dialog once it shows step 1, then the dialog is cancelled.</summary>
+            /// dialog once it shows step 1, then the dialog is cancelled unless look closed it.</summary>
             internal void ShowWizard(Action<P1.MtwWizard> look)
             {
                 Timer timer = new Timer { Interval = 50 };
@@ -584,7 +628,8 @@ namespace MergeTables.Tests.Part001
                     timer.Stop();
                     if (look != null)
                         look(wizard);
-                    wizard.DialogResult = DialogResult.Cancel;
+                    if (wizard.DialogResult == DialogResult.None)
+                        wizard.DialogResult = DialogResult.Cancel;
                 };
                 timer.Start();
                 try
