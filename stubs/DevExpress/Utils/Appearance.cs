@@ -71,6 +71,9 @@ namespace DevExpress.Utils
     /// </summary>
     public class AppearanceObject
     {
+        /// <summary>DevExpress's default font, which its controls and forms take where no font is set.</summary>
+        internal static readonly Font DefaultFont = new Font("Tahoma", 8.25F);
+
         private Color foreColor = Color.Empty;
         private Color backColor = Color.Empty;
         private Font font;

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraBars (BarManager, Bar, BarButtonItem, dock controls): a bar shows the
-// visible items of its links as buttons of a ToolStrip placed in its StandaloneBarDockControl;
-// clicking a button raises the item's ItemClick.
+// captions of the visible items of its links as buttons of a ToolStrip placed in its
+// StandaloneBarDockControl, in rows for a multi-line bar; clicking a button raises the item's ItemClick.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -160,6 +160,7 @@ namespace DevExpress.XtraBars
             Appearance = new AppearanceObject();
             Appearance.Changed += (s, e) => { if (Appearance.Options.UseBackColor) BackColor = Appearance.BackColor; };
             strip = new ToolStrip();
+            strip.Font = AppearanceObject.DefaultFont;
             strip.GripStyle = ToolStripGripStyle.Hidden;
             strip.Dock = DockStyle.Fill;
             strip.RenderMode = ToolStripRenderMode.System;
@@ -169,25 +170,30 @@ namespace DevExpress.XtraBars
 
         public AppearanceObject Appearance { get; private set; }
 
-        /// <summary>Rebuilds the buttons from the visible items of bar and grows to show them all.</summary>
+        /// <summary>Rebuilds the buttons from the visible items of bar and grows to show them all: in
+        /// one row, or, for a multi-line bar, in as many rows of the control's width as they need.</summary>
         internal void SetBar(Bar bar)
         {
             strip.Items.Clear();
             if (bar == null)
                 return;
+            strip.LayoutStyle = bar.OptionsBar.MultiLine ? ToolStripLayoutStyle.Flow : ToolStripLayoutStyle.HorizontalStackWithOverflow;
             foreach (LinkPersistInfo link in bar.LinksPersistInfo)
             {
                 BarItem item = link.Item;
                 if (item.Visibility == BarItemVisibility.Never)
                     continue;
-                ToolStripButton button = new ToolStripButton(item.Caption, item.Glyph);
-                button.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+                // The caption, sized to its text (the glyphs here are blank placeholders).
+                ToolStripButton button = new ToolStripButton(item.Caption);
+                button.AutoSize = false;
+                button.Size = TextRenderer.MeasureText(item.Caption, strip.Font) + new Size(6, 2);
+                button.Margin = Padding.Empty;
                 button.ToolTipText = item.Hint;
                 button.Click += (s, e) => item.PerformClick();
                 strip.Items.Add(button);
             }
-            Size preferred = strip.GetPreferredSize(Size.Empty);
-            Size = new Size(Math.Max(MinimumSize.Width, preferred.Width), Math.Max(MinimumSize.Height, preferred.Height));
+            Size preferred = strip.GetPreferredSize(bar.OptionsBar.MultiLine ? new Size(Width, 0) : Size.Empty);
+            Size = new Size(Math.Max(bar.OptionsBar.MultiLine ? Width : MinimumSize.Width, preferred.Width), Math.Max(MinimumSize.Height, preferred.Height));
         }
     }
 

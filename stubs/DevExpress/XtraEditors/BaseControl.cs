@@ -169,7 +169,8 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>User control with an Appearance (back colour, font) and a look and feel.</summary>
+    /// <summary>User control with an Appearance (back colour, font) and a look and feel; its font is
+    /// DevExpress's default unless one is set.</summary>
     public class XtraUserControl : UserControl
     {
         private readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
@@ -177,6 +178,7 @@ namespace DevExpress.XtraEditors
         public XtraUserControl()
         {
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+            Font = AppearanceObject.DefaultFont;
             Appearance = new AppearanceObject();
             Appearance.Changed += (s, e) => ApplyAppearance(this, Appearance);
         }
@@ -195,11 +197,12 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>Form with an Appearance.</summary>
+    /// <summary>Form with an Appearance; its font is DevExpress's default unless one is set.</summary>
     public class XtraForm : Form
     {
         public XtraForm()
         {
+            Font = AppearanceObject.DefaultFont;
             Appearance = new AppearanceObject();
             Appearance.Changed += (s, e) => XtraUserControl.ApplyAppearance(this, Appearance);
         }

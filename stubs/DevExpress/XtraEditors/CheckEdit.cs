@@ -67,6 +67,22 @@ namespace DevExpress.XtraEditors
             checkBox.Text = Properties.Caption;
             ApplyAppearance(checkBox, Properties.Appearance);
             checkBox.AutoCheck = !Properties.ReadOnly;
+            FitCaption();
+        }
+
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            FitCaption();
+        }
+
+        /// <summary>With AutoWidth, the editor is as wide as its check box and caption.</summary>
+        private void FitCaption()
+        {
+            // Mono's CheckBox measures its caption only when it sizes itself.
+            checkBox.AutoSize = Properties.AutoWidth;
+            if (Properties.AutoWidth)
+                Width = checkBox.PreferredSize.Width;
         }
     }
 }

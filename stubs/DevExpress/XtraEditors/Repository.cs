@@ -126,9 +126,11 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         private string caption = string.Empty;
+        private bool autoWidth;
 
         public string Caption { get { return caption; } set { caption = value; OnPropertiesChanged(); } }
-        public bool AutoWidth { get; set; }
+        /// <summary>The editor's width follows its caption.</summary>
+        public bool AutoWidth { get { return autoWidth; } set { autoWidth = value; OnPropertiesChanged(); } }
         public CheckStyles CheckStyle { get; set; }
 
         internal override BaseEdit CreateEditor() { return new CheckEdit(this); }
