@@ -140,7 +140,7 @@ namespace ObroVik.AddIns.XLMergeTables {
         internal SheetInfo GetSelectedSheet() {
             SheetInfo result = null;
             ExcelHelper.GetActiveSheet(workBook,
-                ws => result = workSheets.FirstOrDefault(si => si.WorkSheet == ws));
+                ws => result = WorkSheets.FirstOrDefault(si => si.WorkSheet == ws));
             return result;
         }
 
