@@ -242,7 +242,7 @@ namespace ObroVik.AddIns.XLMergeTables.Actions
           String AResultValueFormulaFormat = string.Empty;
           String AResultMtStatusFormulaFormat = string.Empty;
           Excel.Range ARangeDestColumn3Header = null;
-          bool prevDisplayAlert = false;
+          bool prevDisplayAlert = adxExcelUtils.Application.DisplayAlerts;
           int AActiveIndex;
           
           FirstSource.MatchedRowsCount = 0;
@@ -810,6 +810,7 @@ namespace ObroVik.AddIns.XLMergeTables.Actions
             }
             finally
             {
+              adxExcelUtils.Application.DisplayAlerts = prevDisplayAlert;
               adxUtils.ReleaseComObject(ABaseWorkbook2);
               adxUtils.ReleaseComObject(ABaseWorksheet2);
 
