@@ -141,6 +141,7 @@ namespace MergeTables.Tests.Part002
             Assert.Null(Value("Lookup", "C2"));
             Assert.Equal("&Close", stop.Text);
             Assert.Equal(DialogResult.Cancel, wizard.DialogResult);
+            Assert.True(app.DisplayAlerts);
         }
 
         [Fact]
@@ -316,6 +317,7 @@ namespace MergeTables.Tests.Part002
             Assert.Contains("exceeds the maximum limit of 254", tooLong.Message);
             AssertRows("Lookup", new object[] { "Name", "Price" }, new object[] { "a", 1.0 }, new object[] { "b", 2.0 });
             Assert.Null(Value("Main", "B2"));
+            Assert.True(app.DisplayAlerts);
         }
 
         [Fact]

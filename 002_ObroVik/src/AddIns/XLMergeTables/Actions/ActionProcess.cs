@@ -263,7 +263,7 @@ namespace ObroVik.AddIns.XLMergeTables.Actions {
 			string strFormula1 = string.Empty;
 			string strFormula0 = string.Empty;
 			Excel.Range formulaCell = null;
-			bool oldDisplayAlerts = false;
+			bool oldDisplayAlerts = adxExcelUtils.Application.DisplayAlerts;
 			FirstSource.MatchedRowsCount = 0;
 			FirstSource.AddedNewRowsCount = 0;
 			FirstSource.ProcessedRowsCount = 0;
@@ -928,6 +928,7 @@ namespace ObroVik.AddIns.XLMergeTables.Actions {
 				ProgressIndicator.Position = ProgressIndicator.Maximum;
 				System.Windows.Forms.Application.DoEvents();
 			} finally {
+				adxExcelUtils.Application.DisplayAlerts = oldDisplayAlerts;
 				Excel.Worksheet baseDataSheet = null;
 				Excel.Workbook baseDataWorkbook = null;
 				Excel.Worksheet resultsSheet = null;
