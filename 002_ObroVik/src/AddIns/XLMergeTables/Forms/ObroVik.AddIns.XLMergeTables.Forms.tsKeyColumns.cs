@@ -378,7 +378,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
       else if (e.Column == colSecondRangeColumnCTR)
       {
         // "- None -"
-        if (!(e.Node[colSecondRangeColumnCTR] is xlColumnListItem))
+        if (!(e.Value is xlColumnListItem))
         {
           e.Node[colCheckboxColumnCTR] = false;
         }
