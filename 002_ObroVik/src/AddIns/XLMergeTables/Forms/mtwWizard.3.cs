@@ -461,6 +461,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
                 if (tblKeyColumns.FocusedColumn == colSecondRangeColumnCTR)
                 {
                     TreeListNode focusedNode = tblKeyColumns.FocusedNode;
+                    object previousValue = focusedNode.GetValue(colSecondRangeColumnCTR);
 
                     // The picked value is written to the cell before it is tested, so choosing "-
                     // None -" briefly stores that string before the row is unchecked.
@@ -474,7 +475,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
                         tblKeyColumns_SetChecked(focusedNode, false);
                         RefreshRange1CountLabels();
                     }
-                    else if (e.Value != null && e.Value != focusedNode.GetValue(colSecondRangeColumnCTR))
+                    else if (e.Value != null && e.Value != previousValue)
                     {
                         tblKeyColumns_SetChecked(focusedNode, true);
                         RefreshRange1CountLabels();
