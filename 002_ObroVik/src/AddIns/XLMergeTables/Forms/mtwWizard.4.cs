@@ -364,7 +364,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
 
             /// <summary>
             /// This rebuilds the set from scratch on each call. Master names that differ only by
-            /// case map to one key, and Add throws on the second of them.
+            /// case map to one key, and the first of them is kept.
             /// </summary>
             public void UpdateNames(xlColumnList masterColumns, xlColumnList lookupColumNames)
             {
@@ -379,7 +379,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
                     columnListItem = lookupColumNames[columnName];
                     // A null from the lookup indexer means no column of that name, so the name is
                     // skipped.
-                    if (columnListItem != null)
+                    if (columnListItem != null && !Columns.ContainsKey(columnName))
                         Columns.Add(columnName, columnListItem);
                 }
             }
