@@ -223,13 +223,13 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
 			// activeSheetNode comes from the sheet active when the wizard opened, so its workbook
 			// node is assumed to exist; a hidden or chart sheet active at that moment yields no
 			// node here.
-			TreeListNode parentNode = activeSheetNode.ParentNode;
+			TreeListNode parentNode = (activeSheetNode != null) ? activeSheetNode.ParentNode : null;
 			TreeListNode nextSheetNode = null;
 			TreeListNode nextWorkbookNode = null;
 
 			// Pick a neighbour sheet in the same workbook first (next, else previous) so the
 			// lookup range defaults to a sheet other than the main one.
-			if (parentNode.Nodes.Count > 1) {
+			if (parentNode != null && parentNode.Nodes.Count > 1) {
 				nextSheetNode = activeSheetNode.NextNode;
 				if (nextSheetNode == null)
 					nextSheetNode = activeSheetNode.PrevNode;
@@ -237,7 +237,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
 
 			// With no sibling sheet, fall back to the first visible sheet of the next (or
 			// previous) workbook; a workbook with no listed sheets leaves nextSheetNode null.
-			if (nextSheetNode == null) {
+			if (nextSheetNode == null && parentNode != null) {
 				nextWorkbookNode = parentNode.NextNode;
 				if (nextWorkbookNode == null)
 					nextWorkbookNode = parentNode.PrevNode;
