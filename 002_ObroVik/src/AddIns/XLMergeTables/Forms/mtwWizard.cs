@@ -517,6 +517,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
                 UserLookAndFeel.Default.StyleChanged -= DefaultLookAndFeel_StyleChanged;
                 if (_baseRange != null)
                     Marshal.ReleaseComObject(_baseRange);
+                _baseRange = null;
                 components.Dispose();
             }
             base.Dispose(disposing);
@@ -1086,6 +1087,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
                             } finally {
                                 if (_baseRange != null)
                                     Marshal.ReleaseComObject(_baseRange);
+                                _baseRange = null;
                             }
                         }
                         MessageBox.Show(MessageBoxHtml.GetTextFromHTML(activeForm.ActionProcess.GetFinalMessage()), "Merge Tables Wizard for Microsoft Excel", MessageBoxButtons.OK, MessageBoxIcon.Information);
