@@ -164,7 +164,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
         ap.FirstSource.RangeChanged = false;
         this.cbFirstRangeHasHeader.Checked = ap.FirstSource.HasHeaderRow;
         this.RefreshRange1CountLabels();
-        this.RefershAutoDetectButtonState();
+        this.RefreshAutoDetectButtonState();
       }
       if (rangeChanged)
         this.cbRangeHasHeader_CheckedChanged(null, EventArgs.Empty);
@@ -331,13 +331,13 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
 
       // Repaints so tblKeyColumns_NodeCellStyle re-applies bold to the current same-name columns.
       this.tblKeyColumns.Refresh();
-      this.RefershAutoDetectButtonState();
+      this.RefreshAutoDetectButtonState();
     }
 
     /// <summary>
     /// Handler of the Unselect All button.
     /// </summary>
-    private void btnSelectAllColumns_Click(object sender, EventArgs e)
+    private void btnUnselectAllKeyColumns_Click(object sender, EventArgs e)
     {
       this.tblKeyColumns_SetAllColumnsChecked(false);
     }
@@ -365,7 +365,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
       }
     }
 
-    private void tblDisplayColumnsRange2_CellValueChanging(object sender, DevExpress.XtraTreeList.CellValueChangedEventArgs e)
+    private void tblKeyColumns_CellValueChanging(object sender, DevExpress.XtraTreeList.CellValueChangedEventArgs e)
     {
       if (e.Node == null)
         return;
@@ -566,7 +566,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
       this.btnUnselectAllKeyColumns.Enabled = count > 0;
     }
 
-    private void RefershAutoDetectButtonState()
+    private void RefreshAutoDetectButtonState()
     {
       this.btnAutoDetectKeyColumns.Enabled = tblKeyColumns_CanAutoDetectSameColumns();
     }
@@ -913,7 +913,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
       this.btnUnselectAllKeyColumns.Size = new System.Drawing.Size(75, 25);
       this.btnUnselectAllKeyColumns.TabIndex = 54;
       this.btnUnselectAllKeyColumns.Text = "&Unselect All";
-      this.btnUnselectAllKeyColumns.Click += new System.EventHandler(this.btnSelectAllColumns_Click);
+      this.btnUnselectAllKeyColumns.Click += new System.EventHandler(this.btnUnselectAllKeyColumns_Click);
       // 
       // KeyColumnsTablePanel
       // 
@@ -973,7 +973,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
       this.tblKeyColumns.TabIndex = 0;
       this.tblKeyColumns.NodeCellStyle += new DevExpress.XtraTreeList.GetCustomNodeCellStyleEventHandler(this.tblKeyColumns_NodeCellStyle);
       this.tblKeyColumns.CustomDrawNodeCell += new DevExpress.XtraTreeList.CustomDrawNodeCellEventHandler(this.tblKeyColumns_CustomDrawNodeCell);
-      this.tblKeyColumns.CellValueChanging += new DevExpress.XtraTreeList.CellValueChangedEventHandler(this.tblDisplayColumnsRange2_CellValueChanging);
+      this.tblKeyColumns.CellValueChanging += new DevExpress.XtraTreeList.CellValueChangedEventHandler(this.tblKeyColumns_CellValueChanging);
       this.tblKeyColumns.MouseClick += new System.Windows.Forms.MouseEventHandler(this.tblKeyColumns_MouseClick);
       this.tblKeyColumns.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tblKeyColumns_MouseDown);
       // 

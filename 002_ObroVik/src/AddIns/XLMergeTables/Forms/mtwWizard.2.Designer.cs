@@ -1219,7 +1219,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
             this.btnUnselectAllKeyColumns.Size = new System.Drawing.Size(75, 25);
             this.btnUnselectAllKeyColumns.TabIndex = 4;
             this.btnUnselectAllKeyColumns.Text = "&Unselect All";
-            this.btnUnselectAllKeyColumns.Click += new System.EventHandler(this.btnSelectAllColumns_Click);
+            this.btnUnselectAllKeyColumns.Click += new System.EventHandler(this.btnUnselectAllKeyColumns_Click);
             // 
             // KeyColumnsTablePanel
             // 

@@ -526,7 +526,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms {
 			btnUnselectAllKeyColumns.Enabled = (checkedCount > 0);
 		}
 
-		private void RefershAutoDetectButtonState() 
+		private void RefreshAutoDetectButtonState() 
 		{
 			btnAutoDetectKeyColumns.Enabled = tblKeyColumns_CanAutoDetectSameColumns();
 		}

@@ -210,10 +210,10 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
             }
 
             tblKeyColumns.Refresh();
-            RefershAutoDetectButtonState();
+            RefreshAutoDetectButtonState();
         }
 
-        private void btnSelectAllColumns_Click(object sender, EventArgs e)
+        private void btnUnselectAllKeyColumns_Click(object sender, EventArgs e)
         {
             tblKeyColumns_SetAllColumnsChecked(false);
         }

@@ -646,7 +646,7 @@ namespace ObroVik.AddIns.XLMergeTables.Forms
 
                         cbFirstRangeHasHeader.Checked = ActionProcess.FirstSource.HasHeaderRow;
                         RefreshRange1CountLabels();
-                        RefershAutoDetectButtonState();
+                        RefreshAutoDetectButtonState();
                     }
 
                     if (tblKeyColumns.FocusedNode == null && tblKeyColumns.Nodes.Count > 0)
