@@ -550,7 +550,7 @@ namespace ObroVik.AddIns.XLMergeTables
         private ProgressEvent owner;
         private double position = 0;
         private double step = 0;
-        private int maxValue = 100000;
+        private int maxValue = Consts.ProgressMaxValue;
 
 
         internal ProgressEvent(ProgressValueArgs e)

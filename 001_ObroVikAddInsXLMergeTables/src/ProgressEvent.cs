@@ -16,7 +16,7 @@ namespace ObroVik.AddIns.XLMergeTables
     ProgressValueArgs pe = null;
     ProgressEvent owner = null;
     double position = 0;
-    private int maxValue = 100000;
+    private int maxValue = Consts.ProgressMaxValue;
     double step = 0;
     #endregion Fields
     #region Properties
