@@ -120,8 +120,8 @@ namespace ObroVik.AddIns.XLMergeTables
                         if (addDuplicates)
                         {
                             // A lookup row already joined to an earlier master row is skipped.
-                            // Each lookup row therefore ends up attached to at most one master
-                            // row.
+                            // One only chained as a duplicate can still be joined to a later
+                            // master row; MergeDuplicateRange then inserts no row twice.
                             if (lookupRow.State != DataRowState.Joined)
                             {
                                 found = true;
