@@ -806,9 +806,9 @@ namespace ObroVik.AddIns.XLMergeTables {
 			}
 		}
 		
-		internal static global::Microsoft.Office.Interop.Excel.Range GetRange(global::Microsoft.Office.Interop.Excel._Worksheet sheet, int row, int col, int rowCount, int colCount) {
+		internal static global::Microsoft.Office.Interop.Excel.Range GetRange(global::Microsoft.Office.Interop.Excel._Worksheet sheet, int row, int col, int lastRowOffset, int lastColumnOffset) {
 			global::Microsoft.Office.Interop.Excel.Range begin = (sheet.Cells[row, col] as global::Microsoft.Office.Interop.Excel.Range);
-			global::Microsoft.Office.Interop.Excel.Range end = (sheet.Cells[(row + rowCount), (col + colCount)] as global::Microsoft.Office.Interop.Excel.Range);
+			global::Microsoft.Office.Interop.Excel.Range end = (sheet.Cells[(row + lastRowOffset), (col + lastColumnOffset)] as global::Microsoft.Office.Interop.Excel.Range);
 			global::Microsoft.Office.Interop.Excel.Range range = sheet.Range[begin, end];
 			System.Runtime.InteropServices.Marshal.ReleaseComObject(begin);
 			System.Runtime.InteropServices.Marshal.ReleaseComObject(end);
