@@ -208,15 +208,16 @@ namespace ObroVik.AddIns.XLMergeTables
         }
 
         /// <summary>
-        /// Releasing through the setters frees the COM references to the list object and the range.
+        /// The columns are released first, since clearing the selection drops their list. Releasing
+        /// through the setters frees the COM references to the list object and the range.
         /// </summary>
         internal virtual void Dispose()
         {
-            ListObject = null;
-            Selection = null;
             if (columns != null)
                 foreach (MergeDataColumn column in columns)
                     column.Dispose();
+            ListObject = null;
+            Selection = null;
         }
 
         internal void Activate()

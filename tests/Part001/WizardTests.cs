@@ -148,8 +148,12 @@ namespace MergeTables.Tests.Part001
                 Assert.Equal("$A$1:$C$4", tab.ebSelection.RangeAddress);
 
                 // Mistake: the main table's sheet, where the table found is the main table itself.
+                // The table of the sheet left behind is released with its columns' data.
+                P1.MergeDataColumn column = process.LookupTable.Columns[0];
+                column.InitData();
                 TreeListClicks.Click(tree, book.Nodes[0], tree.Columns[0]);
                 Assert.Equal("Main", process.LookupTable.SheetInfo.WorkSheetName);
+                Assert.Null(column.Values);
                 w.Next();
                 Assert.Equal(new[] { L1.messages.msgMasterIntersectsWithLookup }, w.Texts);
                 Assert.Equal(2, w.Step);
